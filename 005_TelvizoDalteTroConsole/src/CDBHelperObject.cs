@@ -161,7 +161,7 @@ namespace Telvizo.DalteTro.Console
                 dbtype = DataSourceTypes.Access;
             else if ( driver.IndexOf ( "sqlsrv32" ) >= 0 || driver.IndexOf ( "sqlncli" ) >= 0 ) 
                 dbtype = DataSourceTypes.MSSQL;
-            else if ( driver.IndexOf ( "myodbc" ) >= 0 ) 
+            else if ( driver.IndexOf ( "myodbc" ) >= 0 || driver.IndexOf ( "maodbc" ) >= 0 ) 
                 dbtype = DataSourceTypes.MySQL;
             else 
                 CDebugLogger.WriteDebugLog ( "CDBHelperObject|DBType| unsupported dbtype dedected: " + driver, DebugLevel.Error );

@@ -16,6 +16,11 @@ namespace Telvizo.DalteTro.Console
         Error = 20,
         Warning = 30,
         Info = 40,
-        Debug = 100
+        Debug = 100,
+        // names the other parts use for these levels
+        Normal = Error, NORMAL = Error, production = Error, Blocking = Error, LOG_FATALERRORS = Error, Debug_Error = Error,
+        warning = Warning, Debug_Warning = Warning,
+        DL_INFO = Info, Debug_Info = Info,
+        debug = Debug, DETAILED = Debug, ALL = Debug, LOG_DEBUG = Debug, DebugLevel_100 = Debug, CONSTRUCTER_CALL = Debug, AdamInternDebug = Debug
     };
 }

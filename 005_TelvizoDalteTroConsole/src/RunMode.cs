@@ -12,6 +12,7 @@ namespace Telvizo.DalteTro.Console
 		/// The numbers may be stored or passed between processes; keep them fixed.
 		/// </summary>
 		Interactive = 0,
-		RunInJobManager = 1
+		RunInJobManager = 1,
+		MODE_WORKSTATION = Interactive, Console = Interactive, JobManager = RunInJobManager
 	}
 }

@@ -1,0 +1,1 @@
+INSERT INTO DataSources (ID, DataSourceName, DataSourceType, DSN, UID, Pass, DataContainer, DetailPropertyTable) VALUES (1, 'Local event database', 2, 'MWDB', '', '', 'SystemEvents', 'SystemEventsProperties')

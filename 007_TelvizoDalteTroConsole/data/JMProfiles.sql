@@ -1,0 +1,1 @@
+INSERT INTO JMProfiles (ProfileName, ProfileDescription) VALUES ('Default', 'Default')

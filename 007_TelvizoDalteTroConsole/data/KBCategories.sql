@@ -1,0 +1,6 @@
+INSERT INTO KBCategories (KBCatID, Descr) VALUES (1, 'General')
+INSERT INTO KBCategories (KBCatID, Descr) VALUES (2, 'Security')
+INSERT INTO KBCategories (KBCatID, Descr) VALUES (3, 'Network')
+INSERT INTO KBCategories (KBCatID, Descr) VALUES (4, 'Operating System')
+INSERT INTO KBCategories (KBCatID, Descr) VALUES (5, 'Hardware')
+INSERT INTO KBCategories (KBCatID, Descr) VALUES (6, 'Applications')

@@ -1,0 +1,6 @@
+INSERT INTO keylist (name, format_formatname) VALUES ('PIX-Syslog', 'MonitorWare SystemEvents')
+INSERT INTO keylist (name, format_formatname) VALUES ('PIX-URL-Access', 'MonitorWare SystemEvents')
+INSERT INTO keylist (name, format_formatname) VALUES ('PIX-Connection', 'MonitorWare SystemEvents')
+INSERT INTO keylist (name, format_formatname) VALUES ('PIX-Deny', 'MonitorWare SystemEvents')
+INSERT INTO keylist (name, format_formatname) VALUES ('Windows-EventLog', 'MonitorWare SystemEvents')
+INSERT INTO keylist (name, format_formatname) VALUES ('Cisco-VPN3000', 'MonitorWare SystemEvents')

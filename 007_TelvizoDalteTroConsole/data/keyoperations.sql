@@ -1,0 +1,7 @@
+INSERT INTO keyoperations (keylist_name, property, operationtype, stringval, pos) VALUES ('PIX-Syslog', 'syslogtag', 201, '%PIX-', 1)
+INSERT INTO keyoperations (keylist_name, property, operationtype, stringval, pos) VALUES ('PIX-URL-Access', 'syslogtag', 201, '%PIX-5-304001:', 1)
+INSERT INTO keyoperations (keylist_name, property, operationtype, stringval, pos) VALUES ('PIX-Connection', 'syslogtag', 201, '%PIX-6-3020', 1)
+INSERT INTO keyoperations (keylist_name, property, operationtype, stringval, pos) VALUES ('PIX-Deny', 'syslogtag', 201, '%PIX-', 1)
+INSERT INTO keyoperations (keylist_name, property, operationtype, stringval, pos) VALUES ('PIX-Deny', 'message', 204, 'Deny', 2)
+INSERT INTO keyoperations (keylist_name, property, operationtype, stringval, pos) VALUES ('Windows-EventLog', 'eventlogtype', 203, '', 1)
+INSERT INTO keyoperations (keylist_name, property, operationtype, stringval, pos) VALUES ('Cisco-VPN3000', 'message', 204, 'SEV=', 1)

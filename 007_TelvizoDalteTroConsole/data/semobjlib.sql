@@ -1,0 +1,6 @@
+INSERT INTO semobjlib (name, description) VALUES ('Firewall-Summary', 'All Cisco PIX messages')
+INSERT INTO semobjlib (name, description) VALUES ('Websites', 'Web sites accessed through the firewall')
+INSERT INTO semobjlib (name, description) VALUES ('Traffic', 'Connections built and torn down by the firewall')
+INSERT INTO semobjlib (name, description) VALUES ('Blocked by Firewall', 'Packets denied by the firewall')
+INSERT INTO semobjlib (name, description) VALUES ('WindowsEvents-General', 'Windows event log entries')
+INSERT INTO semobjlib (name, description) VALUES ('VPN-User-Activity', 'VPN user logons, failures and lockouts (Cisco VPN 3000 Concentrator)')

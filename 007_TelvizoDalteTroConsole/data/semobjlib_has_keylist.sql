@@ -1,0 +1,6 @@
+INSERT INTO semobjlib_has_keylist (semobjlib_name, keylist_name) VALUES ('Firewall-Summary', 'PIX-Syslog')
+INSERT INTO semobjlib_has_keylist (semobjlib_name, keylist_name) VALUES ('Websites', 'PIX-URL-Access')
+INSERT INTO semobjlib_has_keylist (semobjlib_name, keylist_name) VALUES ('Traffic', 'PIX-Connection')
+INSERT INTO semobjlib_has_keylist (semobjlib_name, keylist_name) VALUES ('Blocked by Firewall', 'PIX-Deny')
+INSERT INTO semobjlib_has_keylist (semobjlib_name, keylist_name) VALUES ('WindowsEvents-General', 'Windows-EventLog')
+INSERT INTO semobjlib_has_keylist (semobjlib_name, keylist_name) VALUES ('VPN-User-Activity', 'Cisco-VPN3000')
