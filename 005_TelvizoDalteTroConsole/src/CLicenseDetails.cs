@@ -298,7 +298,9 @@ namespace Telvizo.DalteTro.Console
 				string[] subKeyNames = rkBase.GetSubKeyNames();
 				for(int i=0;i<subKeyNames.Length;i++) { 
 					moduleName = subKeyNames[i];
-					regKey = rkBase.OpenSubKey(moduleName,false);
+					// Opened by its full path: under Mono, closing any other handle to the base key
+					// (CheckLicense reads it) invalidates rkBase.
+					regKey = Registry.LocalMachine.OpenSubKey(regPath+"\\"+moduleName,false);
 					
 					detail = new CLicenseDetails();
 					detail.registryPath	= regPath+"\\"+moduleName;

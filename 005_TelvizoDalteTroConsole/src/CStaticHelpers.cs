@@ -279,7 +279,7 @@ namespace Telvizo.DalteTro.Console
             "CrystalReport (*.rpt)", "Excel (*.xls)", "Html (*.html)", "PDF (*.pdf)",
             "RichText (*.rtf)", "Word (*.doc)", "Text (*.txt)" };
         private static readonly ExportFormatType[] crystalTypes = new ExportFormatType[] {
-            ExportFormatType.CrystalReport, ExportFormatType.Excel, ExportFormatType.HTML,
+            ExportFormatType.CrystalReport, ExportFormatType.Excel, ExportFormatType.HTML40,
             ExportFormatType.PortableDocFormat, ExportFormatType.RichText,
             ExportFormatType.WordForWindows, ExportFormatType.Text };
 

@@ -32,7 +32,7 @@ namespace DalteTro.Tests
 		[Fact]
 		public void DataSourceIsSavedLoadedAndDeleted()
 		{
-			CDataSource ds = new CDataSource("local events", (int)DataSourceTypes.MySQL, "MWTEST", "", "", "SystemEvents", "SystemEventsProperties");
+			CDataSource ds = new CDataSource("local events", (int)DataSourceTypes.MySQL, TestDatabase.Dsn, "", "", "SystemEvents", "SystemEventsProperties");
 			Assert.True(ds.ValidateAll());
 			Assert.True(ds.SaveDataSource());
 			Assert.True(ds.ID > 0);

@@ -644,6 +644,21 @@ namespace BaseClassForReports
 		/// </summary>
 		protected string[] arrRequiredSemObj = new string[0];
 
+		/// <summary>
+		/// Values of GenerateReportType: 0 = HTML, 1 = Crystal Reports
+		/// </summary>
+		public class GenerationTypes
+		{
+			public const int HTML_Report = 0;
+			public const int CrystalReport = 1;
+		}
+
+		public enum ReportTypes
+		{
+			XML_FILE = GenerationTypes.HTML_Report,
+			CRYSTAL_REPORTS = GenerationTypes.CrystalReport
+		}
+
 
 
 
@@ -652,6 +667,20 @@ namespace BaseClassForReports
 
 		}
 		
+
+		/// <summary>
+		/// Every record of the report's data sources, parsed and filtered by the parser for this
+		/// report's ReportProperties (one Hashtable per record).
+		/// </summary>
+		protected ArrayList ReadRecords()
+		{
+			ArrayList records = new ArrayList();
+			Telvizo.DalteTro.Console.Parser.CUpperIO upperIO = new Telvizo.DalteTro.Console.Parser.CUpperIO(ref oReportProperties);
+			Hashtable record;
+			while ((record = upperIO.GetRecord()) != null)
+				records.Add(record);
+			return records;
+		}
 
 		/// <summary>
 		/// The function where the Report Calculations are done
