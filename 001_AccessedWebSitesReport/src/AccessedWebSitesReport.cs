@@ -12,7 +12,6 @@ using CrystalDecisions.CrystalReports.Engine;
 
 
 using BaseClassForReports;
-using ConCore;
 
 namespace AccessedWebSitesReport {
     /// <summary>
@@ -287,6 +286,42 @@ namespace AccessedWebSitesReport {
                 return myDataSet;
             } catch(Exception e) {
                 throw e;
+            }
+        }
+
+        /// <summary>
+        /// Reads the report's records and counts each PIX URL access ("source Accessed URL
+        /// server:url") per web server, web site address and source address into myDataSet.
+        /// </summary>
+        /// <returns>void</returns>
+        private void getReportData() {
+            myDataSet = new AccessedWebSitesReportData();
+            DataTable table = myDataSet.Tables[0];
+            Hashtable rows = new Hashtable();
+
+            foreach(Hashtable record in ReadRecords()) {
+                string message = Convert.ToString(record["message"]);
+                int index = message.IndexOf(" Accessed ");
+                if(index == -1 || message.IndexOf("URL", index) == -1)
+                    continue;
+
+                string source = message.Substring(0, index);
+                source = source.Substring(source.LastIndexOf(" ") + 1);
+                string webserver = getIP(message, "URL");
+                string websiteaddress = getURL(message.Substring(message.IndexOf("URL", index)), ":").Substring(1).Trim();
+
+                string key = webserver + ":" + websiteaddress + " " + source;
+                DataRow row = (DataRow)rows[key];
+                if(row == null) {
+                    row = table.NewRow();
+                    row["webserver"] = webserver;
+                    row["websiteaddress"] = websiteaddress;
+                    row["source_address"] = source;
+                    row["accesscount"] = 0;
+                    table.Rows.Add(row);
+                    rows[key] = row;
+                }
+                row["accesscount"] = (int)row["accesscount"] + 1;
             }
         }
 

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Collections;
 using System.Text;
 using Telvizo.DalteTro.Console;
-using NetReports;
 using BaseClassForReports;
 using Microsoft.Win32;
 using System.Reflection;
@@ -487,6 +486,31 @@ public class BlockedPortsActivity:ReportsBaseClass , IReportInterface
             reportBody = reportBody + "<tr><td></td></tr> <tr><td><p><p align = \"left\">For further details, please see the Application Event Log </p></td></tr></table>";
 
         }
+    }
+
+    // Reads the report's records (PIX deny messages, parsed into sourceip and destport) and counts,
+    // per blocked destination port, the attempts of each source address; then drops the addresses
+    // below count.
+    private void getReportData()
+    {
+        foreach (Hashtable record in ReadRecords())
+        {
+            if (record["sourceip"] == null || record["destport"] == null)
+                continue;
+            string port = record["destport"].ToString();
+            ArrayList list = (ArrayList)ports[port];
+            if (list == null)
+            {
+                list = new ArrayList();
+                ports[port] = list;
+            }
+            int index = find(list, record["sourceip"]);
+            if (index == -1)
+                list.Add(new Data(record["sourceip"].ToString(), 1));
+            else
+                ((Data)list[index]).Value = int.Parse(((Data)list[index]).Value.ToString()) + 1;
+        }
+        modifyLists();
     }
 
     // FInd an object in a arraylist

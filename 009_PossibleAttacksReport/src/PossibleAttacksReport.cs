@@ -310,6 +310,19 @@ namespace PossibleAttacksReport
 		/// The first hit adds a Data entry with count 1 and its message, explanation and action.
 		/// Later hits raise that entry's count, so each code appears at most once in attackData.
 		/// </summary>
+		/// <summary>
+		/// Reads the report's records and counts, through addToList, the attack messages logged on
+		/// the chosen date (DateToGenerateReportOn).
+		/// </summary>
+		private void getReportData()
+		{
+			foreach(Hashtable record in ReadRecords())
+			{
+				if(Convert.ToDateTime(record["devicereportedtime"]).Date == dateToGenerateReportOn.Date)
+					addToList(Convert.ToString(record["syslogtag"]));
+			}
+		}
+
 		private void addToList(string syslogtag)
 		{
 			int loc = -1;

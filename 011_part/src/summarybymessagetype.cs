@@ -7,8 +7,6 @@ using System.Collections;
 using Microsoft.Win32;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using Telvizo.LogFileParser;
-using Telvizo.ReportServices.Reports;
 
 public class SummaryByMessageType : ReportsBaseClass, IReportInterface
 {
@@ -258,6 +256,15 @@ public class SummaryByMessageType : ReportsBaseClass, IReportInterface
 			throw e;
 		}
 
+	}
+
+	/// <summary>
+	/// Reads the report's records and counts them per syslog tag (addToList).
+	/// </summary>
+	private void getReportData()
+	{
+		foreach(Hashtable record in ReadRecords())
+			addToList(Convert.ToString(record["message"]), Convert.ToString(record["syslogtag"]));
 	}
 
 	#region DataSet Creation Helper Methods

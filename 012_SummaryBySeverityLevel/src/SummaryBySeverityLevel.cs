@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Text;
-using Telvizo.DalteTro.Console.Database.DataSets;
 using Telvizo.DalteTro.Console;
 using System.Data.SqlClient;
 using System.Data.OleDb;
@@ -10,13 +9,14 @@ using CrystalDecisions.CrystalReports.Engine;
 using System.Windows.Forms;
 using System.Xml;
 using BaseClassForReports;
-using ConCore;
 // <summary>
 // SummaryBySeverityLevel: Prints a summary of PIX messages grouped by their severity level.
 // attackData holds one Data entry per severity level. Its value is a hashtable
 // of Key objects, indexed by the hash code of the key, so equal messages
 // (or equal syslogtags if groupOnSyslogTagOnly is set) are counted together.
 // </summary>
+namespace SummaryBySeverityLevel
+{
 public class SummaryBySeverityLevel : ReportsBaseClass,IReportInterface
 {
 
@@ -636,6 +636,24 @@ public class SummaryBySeverityLevel : ReportsBaseClass,IReportInterface
         x.WriteEndElement();
     }
 
+    /// <summary>
+    /// Reads the report's records: each PIX message is counted under its severity level (with the
+    /// time stamp cut off and addresses masked as set), then every level keeps its top groups.
+    /// </summary>
+    private void getReportData()
+    {
+        foreach (Hashtable record in ReadRecords())
+        {
+            string syslogtag = Convert.ToString(record["syslogtag"]);
+            string message = Convert.ToString(record["message"]);
+            DateTime time = Convert.ToDateTime(record["devicereportedtime"]);
+            if (removeTimeStamp && message.IndexOf("%PIX") != -1)
+                message = removeTimeStampFromMessage(message);
+            addToList(determineSeverityLevel(syslogtag), syslogtag, preProcessMessage(message, syslogtag), time, time);
+        }
+        attackData = sortAndGetRequiredData(attackData);
+    }
+
     private string removeTimeStampFromMessage(string message)
     {
         // Keeps the message from the first "%PIX" onward, so a syslog timestamp in front of it no
@@ -1252,4 +1270,5 @@ public class SummaryBySeverityLevel : ReportsBaseClass,IReportInterface
 
         return -1;
     }
+}
 }

@@ -21,6 +21,14 @@ namespace SummaryBySeverityLevel
 		private SortedList slData = new SortedList();
 
 		private bool bVertBars = true;
+		private bool bResolveHostNames = false;
+
+		// ResolveHostNames property: the bar labels show the host name of the address a key starts with
+		public bool ResolveHostNames
+		{
+			get { return bResolveHostNames; }
+			set { bResolveHostNames = value; }
+		}
 
 		// Data property
 		public SortedList Data
@@ -181,7 +189,7 @@ namespace SummaryBySeverityLevel
 			foreach(Data key in al)
 			{
 				szRet = szRet + "<TD nospan align=\"center\">";
-				szKey = key.Key.ToString();
+				szKey = getLabel(key.Key);
 				szRet = szRet + "<B>" + szKey + "</B>";
 				szRet = szRet + "</TD>";
 			}
@@ -215,7 +223,7 @@ namespace SummaryBySeverityLevel
 				al = (ArrayList) slData.GetByIndex(0);
 
 				data = (Data) al[iX];
-				szKey = data.Key.ToString();
+				szKey = getLabel(data.Key);
 				szRet = szRet + "<TR><TD width=\"50\" nowrap align=\"right\"><B>" + szKey + "</B></TD>";
 
 				szRet = szRet + "<TD nospan align=\"left\">";
@@ -251,6 +259,18 @@ namespace SummaryBySeverityLevel
 			}
 
 			return szRet;
+		}
+
+		// The label of a key; with ResolveHostNames the address before the first colon is looked up
+		// (one blocking DNS query; a failed lookup throws, as in the report's own tables).
+		private string getLabel(object key)
+		{
+			string szKey = key.ToString();
+			if (!bResolveHostNames)
+				return szKey;
+			int iColon = szKey.IndexOf(":");
+			string szHost = (iColon == -1) ? szKey : szKey.Substring(0, iColon);
+			return System.Net.Dns.GetHostEntry(szHost).HostName + szKey.Substring(szHost.Length);
 		}
 
 		// Calculates the max value from all rows in arraylist
