@@ -9,14 +9,10 @@ using System.Diagnostics;
 using CrystalDecisions.Shared;
 using CrystalDecisions.CrystalReports.Engine;
 using Microsoft.Win32;
-using Parser;
 using BaseClassForReports;
 using System.Data.SqlClient;
 using System.Data.Odbc;
 using System.Xml;
-using Parser.DataBaseParser;
-using Parser.fileList;
-using Parser.FileParser;
 using System.Drawing;
 
 
@@ -1270,7 +1266,7 @@ using System.Drawing;
 						// characters before it. "DB has left 40 megabytes of free space" becomes
 						// "DB  of free space".
 						temp = message.Substring(megabytesPos+"megabytes".Length);
-						int hasLeftPos = message.LastIndexOf("has",megabytesPos,25);
+						int hasLeftPos = message.LastIndexOf("has",megabytesPos,Math.Min(25,megabytesPos+1));
 						if(hasLeftPos != -1)
 						{
 							output = message.Substring(0,hasLeftPos);

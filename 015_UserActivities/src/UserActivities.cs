@@ -11,8 +11,6 @@ namespace UserActivities
 	using CrystalDecisions.CrystalReports;
 	using System.Xml;
 	
-	using Parser;
-	using ConCore;
 	
 	public partial class UserActivities : ReportsBaseClass, IReportInterface
 	{

@@ -5,8 +5,7 @@ using System.Net;
 using System.Xml;
 using System.Data;
 using System.Collections;
-using ConCore;
-using Telvizo.Filter;
+using Parser;
 using vpnlockedaccounts;
 
 /// <summary>

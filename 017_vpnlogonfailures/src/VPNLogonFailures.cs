@@ -14,7 +14,6 @@ using System.Text;
 using CrystalDecisions.CrystalReports.Engine;
 
 using Parser;
-using ConCore;
 using BaseClassForReports;
 using vpnlogonfailures;
 using Telvizo.DalteTro.Console;

@@ -6,9 +6,9 @@ using System.Xml;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using Telvizo.DalteTro.Console;
-using Telvizo.DalteTro.Console.UI;
+using BaseClassForReports;
 using CrystalDecisions.CrystalReports.Engine;
-using TelviZo.DalteTro.Console.Cisco;
+using Parser;
 
 namespace VPNSuccessfulSessions
 {
@@ -179,6 +179,12 @@ namespace VPNSuccessfulSessions
 			}
 		}
 
+
+		// Sessions the VPN Concentrator authenticated ("User (x) authenticated.").
+		private void getReportData()
+		{
+			vpnData = Key.FromRecords(ReadRecords(), @"\bauthenticated\b", sortOn);
+		}
 
 		protected override string applyReportHeader()
 		{

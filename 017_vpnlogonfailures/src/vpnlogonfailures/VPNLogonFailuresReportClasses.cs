@@ -8,7 +8,6 @@ using CrystalDecisions.ReportSource;
 
 using Parser;
 using BaseClassForReports;
-using ConCore;
 using Telvizo.DalteTro.Console;
 
 namespace vpnlogonfailures
