@@ -82,7 +82,7 @@ namespace Telvizo.DalteTro.Console
 		private static string szDSN = "";
 		private static string szUser = "";
 		private static string szPass = "";
-		private static DataSourceTypes dataSourceType = DataSourceTypes.JET;
+		private static DataSourceTypes dataSourceType = DataSourceTypes.Access;
 		#endregion
 		
 		#region ClassHelperProperties
@@ -351,7 +351,7 @@ namespace Telvizo.DalteTro.Console
 
 				if(provider.IndexOf("odbcjt32")>=0)
 				{
-					DataSourceType = DataSourceTypes.JET;
+					DataSourceType = DataSourceTypes.Access;
 					provider = "JET";
 				}
 				else if(provider.IndexOf("sqlsrv32")>=0)
@@ -359,9 +359,9 @@ namespace Telvizo.DalteTro.Console
 					DataSourceType = DataSourceTypes.MSSQL;
 					provider = "MSSQL";
 				}
-				else if(provider.IndexOf("myodbc")>=0)
+				else if(provider.IndexOf("myodbc")>=0 || provider.IndexOf("maodbc")>=0)
 				{
-					DataSourceType = DataSourceTypes.MYSQL;
+					DataSourceType = DataSourceTypes.MySQL;
 					provider = "MYSQL";
 				}
 				else
@@ -500,13 +500,13 @@ namespace Telvizo.DalteTro.Console
 			rk.Close();
 
 			mySplashFrm.SetStatusText("Getting Database Informations");
-			// Detects the provider from the connection string as it stands at this point, since
-			// this method does not call BuildConnectionString; the null argument means a failure
-			// returns false instead of throwing.
+			// The provider is detected from the connection string of the settings just read; the
+			// null argument means a failure returns false instead of throwing.
+			BuildConnectionString();
 			GetDatabaseProvider(null);
 
 			myJMService = new CJMServiceManager();
-			myJMService.szServiceName = "TelvizoMWCJobManager";
+			myJMService.szServiceName = "ObdaRex";
 			myJMService.CreateServiceController();
 		}
 		

@@ -23,6 +23,8 @@ namespace Telvizo.DalteTro.Console
 		/// </summary>
 		private Int32 CUserID = -1;	
 
+		public enum UserTypes { User = 0, Administrator = 1 }
+
 		public CUser(){}
 		public string UserIDText {get {return name;} set {name = value;}}
 		public string Password {get {return password;} set {password=value;}}

@@ -9,6 +9,7 @@ namespace Telvizo.DalteTro.Console
 	{
 		UNDEFINED_ERROR = -1,
 		NO_ERROR = 0,
+		DB_OK = NO_ERROR,
 		Base_table_or_view_not_found	= 1,
 		Login_failed_for_user			= 2,
 		Cannot_open_database_requested_in_login = 3,

@@ -388,6 +388,9 @@ namespace Telvizo.DalteTro.Console
 					{
 						bAborted = true;
 						System.Windows.Forms.Application.Exit();
+						// Nothing was set up, so there is no one to log in.
+						myfrmSplash.Close();
+						return;
 					}
 
 					frmStartupLoginForm myfrmStartupLoginForm = new frmStartupLoginForm();

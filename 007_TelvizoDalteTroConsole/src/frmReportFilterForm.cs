@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Reflection;
 using System.IO;
-using ConCore;
 using System.Data;
 using CrystalDecisions.Shared;
 
