@@ -348,7 +348,9 @@ namespace Telvizo.DalteTro.Console {
 		private static string EscapeSql( string value ) {
 			// Doubles each single quote, so that the value stays inside its SQL literal. For
 			// example, O'Brien becomes O''Brien. Null passes through unchanged.
+			// MySQL also reads a backslash as an escape (text-file paths such as C:\logs\*.log).
 			if( value == null ) { return value; }
+			if( CDBHelperObject.DBType == DataSourceTypes.MySQL ) { value = value.Replace( "\\", "\\\\" ); }
 			return value.Replace( "'", "''" );
 		}
 		#endregion

@@ -103,7 +103,7 @@ namespace Telvizo.DalteTro.Console.Wizard
 
 			confirmMessage = "Data source name:  " + ds.DataSourceName;
 			confirmMessage += "\r\nData source type:  " + Enum.GetName(typeof(DataSourceTypes), ds.Type);
-			if(wizardDataSource.ds.Type == (int)DataSourceTypes.eTextFile)
+			if(wizardDataSource.ds.Type == (int)DataSourceTypes.Textfile)
 			{
 				confirmMessage += "\r\nFile name:         " + ds.DataContainer;
 			}

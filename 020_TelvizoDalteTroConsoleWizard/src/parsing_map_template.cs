@@ -11,7 +11,7 @@ namespace Telvizo.DalteTro.Console.Wizard
 	/// </summary>
 	public class parsing_map_template : BaseStep
 	{
-		private Telvizo.DalteTro.Console.ctlTemplateParser ctlTemplateParser1;
+		private ctlTemplateParser ctlTemplateParser1;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -51,7 +51,7 @@ namespace Telvizo.DalteTro.Console.Wizard
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.ctlTemplateParser1 = new Telvizo.DalteTro.Console.ctlTemplateParser();
+			this.ctlTemplateParser1 = new ctlTemplateParser();
 			this.SuspendLayout();
 			// 
 			// Description

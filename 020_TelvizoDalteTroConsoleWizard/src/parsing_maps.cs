@@ -398,38 +398,38 @@ namespace Telvizo.DalteTro.Console.Wizard
 			// now prepare the specific fields
 			switch(iType)
 			{
-				case OperationTypes.CISCO:
-				case OperationTypes.AutoIPAddress:
+				case OperationTypes.Integer:
+				case OperationTypes.IP_V4_Address:
 					// no value needed
 					this.txtValue.Text="";
 					this.txtValue.Enabled=false;
 					break;
-				case OperationTypes.RegEx:
+				case OperationTypes.XMLElement:
 					this.txtValue.Enabled=true;
 					break;
-				case OperationTypes.RestOfMessage:
+				case OperationTypes.Rest_of_Message:
 				case OperationTypes.Word:
 					// no value needed
 					this.txtValue.Text="";
 					this.txtValue.Enabled=false;
 					break;
-				case OperationTypes.Value:
+				case OperationTypes.Character_Match:
 					this.txtValue.Enabled=true;
 					break;
-				case OperationTypes.AutoDateTime:
-				case OperationTypes.SyslogTimestamp:
+				case OperationTypes.Timestamp_ISO_Format:
+				case OperationTypes.Timestamp_Unix_Format:
 					// no value needed
 					this.txtValue.Text="";
 					this.txtValue.Enabled=false;
 					break;
-				case OperationTypes.ExtractEverythingAfter:
+				case OperationTypes.UpTo:
 					this.txtValue.Enabled=true;
 					break;
-				case OperationTypes.CustomTime:
+				case OperationTypes.Timestamp_Custom_Format:
 					this.txtValue.Enabled=true;
 					this.txtValue.Text="yyyy-MM-dd";
 					break;
-				case OperationTypes.PRI:
+				case OperationTypes.Copy_Property:
 					// no value needed
 					this.txtValue.Text="";
 					this.txtValue.Enabled=false;
@@ -454,7 +454,7 @@ namespace Telvizo.DalteTro.Console.Wizard
 			bool foundRestOfMessage = false;
 			OperationTypes iType = CStaticHelpers.GetParserOperationTypeByName(type);
 
-			if ((int) iType ==  (int) OperationTypes.RestOfMessage)
+			if ((int) iType ==  (int) OperationTypes.Rest_of_Message)
 			{
 				foundRestOfMessage = true;
 			}
@@ -470,7 +470,7 @@ namespace Telvizo.DalteTro.Console.Wizard
 			int typeColumnPosition = this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Type", this.lvRules));
 			OperationTypes iType = CStaticHelpers.GetParserOperationTypeByName((this.lvRules.Items[(this.lvRules.Items.Count-1)] as ListViewItem).SubItems[typeColumnPosition].Text);
 
-			if ((int) iType ==  (int) OperationTypes.RestOfMessage)
+			if ((int) iType ==  (int) OperationTypes.Rest_of_Message)
 			{
 				foundRestOfMessage = true;
 			}
@@ -494,7 +494,7 @@ namespace Telvizo.DalteTro.Console.Wizard
 				
 				// if we detected a rest of message, move it to the last position
 				// of the list
-				if ((int) iType == (int) OperationTypes.RestOfMessage)
+				if ((int) iType == (int) OperationTypes.Rest_of_Message)
 				{
 					if(li.Index != this.lvRules.Items.Count-1)
 					{
@@ -807,22 +807,22 @@ namespace Telvizo.DalteTro.Console.Wizard
 
 				switch (CStaticHelpers.GetParserOperationTypeByName(li.SubItems[typeColSelector].Text))
 				{
-					case OperationTypes.RegEx:
+					case OperationTypes.XMLElement:
 						buffer = li.SubItems[valueColSelector].Text;
 						color = Color.Magenta;
 						break;
 
-					case OperationTypes.CISCO:
+					case OperationTypes.Integer:
 						buffer = "12345";
 						color = Color.Green;
 						break;
 
-					case OperationTypes.AutoIPAddress:
+					case OperationTypes.IP_V4_Address:
 						buffer = "192.168.0.1";
 						color = Color.Blue;
 						break;
 
-					case OperationTypes.RestOfMessage:
+					case OperationTypes.Rest_of_Message:
 						buffer = "$$$Rest of Message$$$";
 						color = Color.Violet;
 						break;
@@ -832,12 +832,12 @@ namespace Telvizo.DalteTro.Console.Wizard
 						color = Color.Gray;
 						break;
 
-					case OperationTypes.Value:
+					case OperationTypes.Character_Match:
 						buffer = li.SubItems[valueColSelector].Text;
 						color = Color.Goldenrod;
 						break;
 
-					case OperationTypes.CSV:
+					case OperationTypes.CVSField:
 						// take into account the CSV value
 						// we need to add the right number (the value) and the next dot
 						// based on the value we analyse the number of dots to write wether zero nor 1
@@ -876,18 +876,18 @@ namespace Telvizo.DalteTro.Console.Wizard
 						color = Color.CadetBlue;
 						break;
 
-					case OperationTypes.AutoDateTime:
+					case OperationTypes.Timestamp_ISO_Format:
 						// here we put yyyy-MM-dd HH:ii:ss
 						buffer = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 						color = Color.LightSkyBlue;
 						break;
 
-					case OperationTypes.SyslogTimestamp:
+					case OperationTypes.Timestamp_Unix_Format:
 						buffer = System.DateTime.Now.ToString("MMM dd HH:mm:ss");
 						color = Color.PowderBlue;
 						break;
 
-					case OperationTypes.CustomTime:
+					case OperationTypes.Timestamp_Custom_Format:
 						try
 						{
 							// A format that DateTime rejects shows a message box and a red marker.
@@ -1041,7 +1041,7 @@ namespace Telvizo.DalteTro.Console.Wizard
 					// hack:
 					if(col_name=="Type")
 					{
-						if(CStaticHelpers.GetParserOperationTypeByName(field_text) == OperationTypes.CustomTime)
+						if(CStaticHelpers.GetParserOperationTypeByName(field_text) == OperationTypes.Timestamp_Custom_Format)
 						{
 							if(this.txtValue.Text=="")
 							{

@@ -8,7 +8,7 @@ namespace Telvizo.DalteTro.Console.Wizard {
     /// Wizard host. The static fields carry shared state between steps and stay set after the
     /// wizard closes, so a new run starts with the values of the last one.
     /// </summary>
-    public class wizardParserFormat : BaseWizard {
+    public class wizardParserFormat : BaseWizard.BaseWizard {
         private System.ComponentModel.IContainer components = null;
 		internal static string FormatName= "";
 		/// <summary>

@@ -54,7 +54,7 @@ namespace Telvizo.DalteTro.Console
 			// ALL is not before any real type.
 			foreach(DataSourceTypes myEnumMember in System.Enum.GetValues(typeof(DataSourceTypes)))
 			{
-				if(myEnumMember.Equals(DataSourceTypes.ALL) == false)
+				if(myEnumMember.Equals(DataSourceTypes.Invalid) == false)
 				{
 					typeValues.Add(myEnumMember);
 				}
