@@ -106,7 +106,7 @@ public class SummaryByMessageType : ReportsBaseClass, IReportInterface
 					
 				// Update Report Variables
 				rpt.SummaryInfo.ReportTitle = this.reportTitle;
-				rpt.SummaryInfo.ReportAuthor = "Telvizo GmbH | Licensed to ' + this.licenseName + '";
+				rpt.SummaryInfo.ReportAuthor = "Telvizo GmbH | Licensed to " + this.licenseName;
 				rpt.SummaryInfo.ReportComments = this.reportDescription;
 
 				// Set Data Source for the report

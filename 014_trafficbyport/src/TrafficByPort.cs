@@ -105,7 +105,7 @@ public partial class TrafficByPort : BaseClassForReports.ReportsBaseClass
 				DataSet myDataSet = CreateDataSet();
 		
 				myReport.SummaryInfo.ReportTitle = reportTitle;
-				myReport.SummaryInfo.ReportAuthor = "Telvizo GmbH | Licensed to ' + this.licenseName + '";
+				myReport.SummaryInfo.ReportAuthor = "Telvizo GmbH | Licensed to " + this.licenseName;
 				myReport.SummaryInfo.ReportComments = reportDescription;
 				myReport.SetDataSource (myDataSet);
 				myReport.Database.Tables[0].SetDataSource(myDataSet.Tables[0]);

@@ -123,7 +123,7 @@ public partial class VPNLogonFailures : BaseClassForReports.ReportsBaseClass ,Ba
 					
 
 					rpt.SummaryInfo.ReportTitle = this.reportTitle;
-					rpt.SummaryInfo.ReportAuthor = "Telvizo GmbH | Licensed to ' + this.licenseName + '";	
+					rpt.SummaryInfo.ReportAuthor = "Telvizo GmbH | Licensed to " + this.licenseName;	
 					rpt.SummaryInfo.ReportComments = this.reportDescription;
 					rpt.SetDataSource (ds);   		
 					rpt.Database.Tables[0].SetDataSource(ds.Tables[0]);		
