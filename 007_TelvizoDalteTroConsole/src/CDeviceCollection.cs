@@ -177,7 +177,7 @@ namespace Telvizo.DalteTro.Console
 				//Check whether or not the DeviceID supplied is valid.
 				myCmd.CommandText = "SELECT COUNT(*) FROM Devices WHERE DeviceID = " + d.DeviceID.ToString();
 				myCmd.Connection = cn;
-				int nrows = (int)myCmd.ExecuteScalar();
+				int nrows = Convert.ToInt32(myCmd.ExecuteScalar());
 
 				if (nrows != 1)
 				{

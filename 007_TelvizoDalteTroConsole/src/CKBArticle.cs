@@ -10,7 +10,7 @@ namespace Telvizo.DalteTro.Console
 	public class CKBArticle
 	{
 		public int Id;
-		public int IUTID;
+		public int IUTID = -1;
 		public string Title = "";
 		public string Description = "";
 		public int Category;

@@ -261,7 +261,7 @@ namespace Telvizo.DalteTro.Console
 			cn.Open();
 			// The cast to int throws when the query returns null, DBNull or a non-int type such as
 			// a 64-bit count.
-			int rowsAffected = (int)cmd.ExecuteScalar();
+			int rowsAffected = Convert.ToInt32(cmd.ExecuteScalar());
 			cn.Close();
 
 			return rowsAffected;
