@@ -13,6 +13,8 @@ namespace Telvizo.DalteTro.Console
 		private int pageSize = 100;
 		private string dataSorting = "Descending";
 		private bool applyTimeFilter = false;
+		private int timeFilterHours = 24;
+		private string filter = "";
 		private SortedList viewColumnMapping = new SortedList();
 
 		private static readonly string[,] defaultColumns = new string[,] {
@@ -30,6 +32,8 @@ namespace Telvizo.DalteTro.Console
 			pageSize = other.pageSize;
 			dataSorting = other.dataSorting;
 			applyTimeFilter = other.applyTimeFilter;
+			timeFilterHours = other.timeFilterHours;
+			filter = other.filter;
 			foreach (CViewColumnMapping m in other.viewColumnMapping.Values)
 				viewColumnMapping.Add(m.DBName, new CViewColumnMapping(m.DBName, m.DisplayName));
 		}
@@ -51,6 +55,20 @@ namespace Telvizo.DalteTro.Console
 		{
 			get { return applyTimeFilter; }
 			set { applyTimeFilter = value; }
+		}
+
+		/// <summary>with ApplyTimeFilter, only the events received in the last TimeFilterHours hours</summary>
+		public int TimeFilterHours
+		{
+			get { return timeFilterHours; }
+			set { timeFilterHours = value; }
+		}
+
+		/// <summary>an SQL condition on the events that the view adds to its where clause</summary>
+		public string Filter
+		{
+			get { return filter; }
+			set { filter = value == null ? "" : value.Trim(); }
 		}
 
 		/// <summary>DBName -> CViewColumnMapping</summary>
@@ -76,10 +94,16 @@ namespace Telvizo.DalteTro.Console
 			return "select " + String.Join(", ", (string[])new ArrayList(viewColumnMapping.Keys).ToArray(typeof(string)));
 		}
 
-		/// <summary>the condition these settings put on every view; none so far</summary>
+		/// <summary>the condition of the filter and, when applied, the time filter ("" for none)</summary>
 		public string getWhereClause()
 		{
-			return "";
+			string where = filter.Length == 0 ? "" : "(" + filter + ")";
+			if (applyTimeFilter)
+			{
+				string time = "ReceivedAt >= " + CMWGlobals.ModifyString(DateTime.UtcNow.AddHours(-timeFilterHours));
+				where = where.Length == 0 ? time : where + " and " + time;
+			}
+			return where;
 		}
 
 		/// <summary>
@@ -97,6 +121,8 @@ namespace Telvizo.DalteTro.Console
 			writer.WriteElementString("PageSize", pageSize.ToString());
 			writer.WriteElementString("DataSorting", dataSorting);
 			writer.WriteElementString("ApplyTimeFilter", applyTimeFilter ? "true" : "false");
+			writer.WriteElementString("TimeFilterHours", timeFilterHours.ToString());
+			writer.WriteElementString("Filter", filter);
 			writer.WriteStartElement("Columns");
 			foreach (CViewColumnMapping m in viewColumnMapping.Values)
 			{
@@ -125,6 +151,10 @@ namespace Telvizo.DalteTro.Console
 				pageSize = int.Parse(reader.ReadElementString("PageSize"));
 				dataSorting = reader.ReadElementString("DataSorting");
 				applyTimeFilter = bool.Parse(reader.ReadElementString("ApplyTimeFilter"));
+				if (reader.IsStartElement("TimeFilterHours"))
+					timeFilterHours = int.Parse(reader.ReadElementString("TimeFilterHours"));
+				if (reader.IsStartElement("Filter"))
+					filter = reader.ReadElementString("Filter");
 				bool empty = reader.IsEmptyElement;
 				reader.ReadStartElement("Columns");
 				while (!empty && reader.IsStartElement("Column"))

@@ -153,6 +153,9 @@ namespace Telvizo.DalteTro.Console
 			InitializeComponent();
 
 			this.statusBar = CMWGlobals.StatusBar;
+			// an empty table until the first page is read: Mono's DataGrid fails on Leave without a data source
+			this.dt = new DataTable("SystemEvents");
+			this.dtgView1.DataSource = this.dt.DefaultView;
 
 			this.adp = new System.Data.Odbc.OdbcDataAdapter("", CMWGlobals.ConnectionString);
 		}
@@ -505,6 +508,9 @@ namespace Telvizo.DalteTro.Console
 			this.cmdSearch.TabIndex = 66;
 			this.cmdSearch.Text = "Search";
 			this.cmdSearch.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			this.cmdSearch.Click += new System.EventHandler(this.cmdSearch_Click);
+			this.chkEnableSearch.CheckedChanged += new System.EventHandler(this.chkEnableSearch_CheckedChanged);
+			this.cboSortOrder.SelectedIndexChanged += new System.EventHandler(this.cboSortOrder_SelectedIndexChanged);
 			//
 			// txtSearchFor
 			//
@@ -1738,6 +1744,8 @@ namespace Telvizo.DalteTro.Console
 				whereFromFilter=whereFromFilter.Trim();
 
 				if(chkEnableSearch.Checked == true && cbFieldSearch.SelectedIndex != 0) {
+					if(whereFromFilter.Length == 0)
+						whereFromFilter = "1=1";
 					if(CStaticHelpers.IsNumeric(txtSearchFor.Text))
 						whereFromFilter = whereFromFilter + " AND " + cbFieldSearch.Text + " = " + txtSearchFor.Text;
 					else
