@@ -90,7 +90,8 @@ namespace Telvizo.DalteTro.Console
 			cn.Open();
 			try
 			{
-				dr = cmd.ExecuteReader();
+				// Closing the reader closes its connection: the callers close only the reader.
+				dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
 			}
 			catch(Exception ex)
 			{

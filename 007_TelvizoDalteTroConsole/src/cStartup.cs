@@ -252,6 +252,10 @@ namespace Telvizo.DalteTro.Console
 
 						if (CMWGlobals.nIdleStart > 0 && lNow > CMWGlobals.nIdleStart &&  CMWGlobals.isAutoDeleteRequired)
 						{
+							// The form lives on the main window's thread (WinForms windows belong
+							// to the thread that makes them); Invoke waits there for it.
+							CMWGlobals.myMainForm.Invoke(new System.Windows.Forms.MethodInvoker(delegate
+							{
 							frmToolDeleteForm myfrmToolDeleteForm = new frmToolDeleteForm();
 							myfrmToolDeleteForm.bUnAttendend = true;
 							myfrmToolDeleteForm.nDaysToDelete = CMWGlobals.nDaysAutoDelete;							
@@ -259,6 +263,9 @@ namespace Telvizo.DalteTro.Console
 							// ShowDialog blocks this loop until the delete form closes, so only
 							// one unattended deletion runs at a time.
 							myfrmToolDeleteForm.ShowDialog( CMWGlobals.myMainForm );
+							}));
+							// The next run waits for the next idle time.
+							CMWGlobals.nIdleStart = 0;
 						}
 					}
 					Thread.Sleep(1000);
@@ -281,7 +288,7 @@ namespace Telvizo.DalteTro.Console
 		public static void ApplicationIdle(object sender, EventArgs e)
 		{
 
-			if ( CMWGlobals.Initialized && CMWGlobals.myMainForm.bActiveForm )
+			if ( CMWGlobals.Initialized && CMWGlobals.myMainForm != null && CMWGlobals.myMainForm.bActiveForm )
 			{
 				CMWGlobals.nIdleStart = CStaticHelpers.Ticks2UnixTimeStamp(System.DateTime.Now.Ticks ) +  CMWGlobals.nWaitTimeForAutoDelete;
 			}

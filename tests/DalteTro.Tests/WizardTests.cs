@@ -146,5 +146,55 @@ namespace DalteTro.Tests
 			Assert.Equal("Built", record["action"]);
 			Assert.Equal(" outbound TCP connection 17", record["detail"]);
 		}
+
+		[Fact]
+		public void TextFileSourceIsReadThroughItsFormat()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "wiztest-" + TestDatabase.Dsn);
+			Directory.CreateDirectory(dir);
+			File.WriteAllText(Path.Combine(dir, "pix-" + DateTime.Now.ToString("yyyyMMdd") + ".log"), "Built conn 1\nTeardown conn 1\nBuilt conn 2\n");
+			TestDatabase.Execute("INSERT INTO format (formatname) VALUES ('PIX')");
+			TestDatabase.Execute("INSERT INTO keylist (name, format_formatname) VALUES ('PIX-302013', 'PIX')");
+			TestDatabase.Execute("INSERT INTO keyoperations (keylist_name, property, operationtype, stringval, pos) VALUES ('PIX-302013', 'message', " + (int)OperationTypes.Character_Match + ", 'Built', 1)");
+			TestDatabase.Execute("INSERT INTO templates (keylist_name, property, operationtype, stringval, pos, propertyout, intval, optional) VALUES ('PIX-302013', 'message', " + (int)OperationTypes.Rest_of_Message + ", '', 1, 'detail', 0, 0)");
+			TestDatabase.Execute("INSERT INTO semobjlib (name) VALUES ('Connections')");
+			TestDatabase.Execute("INSERT INTO semobjlib_has_keylist (semobjlib_name, keylist_name) VALUES ('Connections', 'PIX-302013')");
+
+			BaseWizard.BaseWizard wizard = Open("wizardDataSource", "new");
+			Next(wizard, 1);
+			Find(wizard, "textDataSourceName").Text = "PIX text log";
+			Pick(wizard, "cbDataSourceType", "Textfile");
+			Next(wizard, 1);
+			string container = dir.Replace('/', '\\') + "\\pix-%Y%m%d.log"; // Windows form, mapped by MONO_IOMAP
+			Find(wizard, "textDataSourceContainer").Text = container;
+			Next(wizard, 1);
+			CheckedListBox formats = (CheckedListBox)Find(wizard, "clbAllFormats");
+			formats.SetItemChecked(formats.FindStringExact("PIX"), true);
+			Next(wizard, 3); // confirm, save, finished
+			CDataSource ds = new CDataSource();
+			Assert.True(ds.LoadDataSourceByName("PIX text log"));
+			Assert.Equal(container, ds.DataContainer);
+
+			TestDatabase.Execute("INSERT INTO SavedReports (RTID, XML) VALUES (1, '')");
+			int report = Convert.ToInt32(TestDatabase.Scalar("SELECT MAX(ID) FROM SavedReports"));
+			TestDatabase.Execute("INSERT INTO reportproperties_has_datasources (reportproperties_id, datasources_id) VALUES (" + report + ", " + ds.ID + ")");
+			TestDatabase.Execute("INSERT INTO reportproperties_has_semobjlib (reportproperties_id, semobjlib_name) VALUES (" + report + ", 'Connections')");
+			CReportProperties properties = new CReportProperties(report);
+			CUpperIO io = new CUpperIO(ref properties);
+			Assert.Equal("Built conn 1", io.GetRecord()["detail"]); // the key only picks the template; its rules start at 0
+			Assert.Equal("Built conn 2", io.GetRecord()["detail"]);
+			Assert.Null(io.GetRecord());
+		}
+
+		[Fact]
+		public void DeleteModeRemovesTheSourceAndItsFormats()
+		{
+			BaseWizard.BaseWizard wizard = Open("wizardDataSource", "delete");
+			Next(wizard, 1);
+			Pick(wizard, "cbSelectDataSource", "Local event database");
+			Next(wizard, 3); // confirm, delete, finished
+			Assert.Equal(0L, Convert.ToInt64(TestDatabase.Scalar("SELECT COUNT(*) FROM DataSources")));
+			Assert.Equal(0L, Convert.ToInt64(TestDatabase.Scalar("SELECT COUNT(*) FROM datasources_has_format")));
+		}
 	}
 }
