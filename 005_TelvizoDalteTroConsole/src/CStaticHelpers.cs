@@ -97,20 +97,23 @@ namespace Telvizo.DalteTro.Console
         #endregion
 
         #region licence
-        public const string module_baseProduct = "MWConsole_base";
-        public const string module_device = "MWConsole_device";
-        public const string module_kb = "MWConsole_kb";
-        public const string module_networkTools = "MWConsole_networktools";
-        public const string module_pixReports = "MWConsole_pixreports";
-        public const string module_views = "MWConsole_views";
-        public const string module_windowsReports = "MWConsole_windowsreports";
+        // Module names: the registry subkeys under General and the names the licence form shows;
+        // CLicenseParser maps each SKU (MWConsole_base, ...) to one of them.
+        public const string module_baseProduct = "Base Product";
+        public const string module_device = "Device Manager";
+        public const string module_kb = "Knowledge Base";
+        public const string module_networkTools = "Network Tools";
+        public const string module_pixReports = "PIX Reports";
+        public const string module_views = "Views";
+        public const string module_windowsReports = "Windows Reports";
 
         // The key arithmetic of CLicenseDetails divides by these; their values are not in the
-        // sources, so no key made for the original product is accepted here.
-        public const long TelvizoMagic = 7919;
-        public const long ProductMagic = 104723;
-        public const long FeatureMagic = 130363;
-        public const long TimeMagic = 155921;
+        // sources, so no key made for the original product is accepted here. They are small so
+        // that a key stays within the Int32 that getAllLicKeys reads.
+        public const long TelvizoMagic = 97;
+        public const long ProductMagic = 31;
+        public const long FeatureMagic = 29;
+        public const long TimeMagic = 23;
 
         /// <summary>module name -> module code (distinct, non-zero)</summary>
         public static SortedList moduleCodes = new SortedList();

@@ -686,6 +686,7 @@ namespace Telvizo.DalteTro.Console
 					u.TimeZone = ((CTimeZone)cboTmZn.SelectedItem).TimeZoneID;
 
 				uc.add(u);
+				addEntryInUserPref(u.UserIDText);
 				refreshUserList();
 				MessageBox.Show(CMWGlobals.GetMsg("msg_usr_add"), CMWGlobals.GetMsg("cap_mng_usr"));
 				SetButtons(true, false, true, false, true, true);
@@ -708,7 +709,7 @@ namespace Telvizo.DalteTro.Console
 				dbComm.CommandType = System.Data.CommandType.Text;
 				dbComm.CommandTimeout = 0;
 				
-				string sql = "Insert into Userprefs (UserLogin,Name,Value) values (?,'AppWidth',?)";
+				string sql = "Insert into Userprefs (UserLogin,Name,PropValue) values (?,'AppWidth',?)";
 				dbComm.CommandText = sql;
 				dbComm.Parameters.Clear();
 				dbComm.Parameters.AddWithValue("@login", login);
@@ -718,7 +719,7 @@ namespace Telvizo.DalteTro.Console
 				dbComm.ExecuteNonQuery();
 				dbConn.Close();
 				
-				sql = "Insert into Userprefs (UserLogin,Name,Value) values (?,'AppHeight',?)";
+				sql = "Insert into Userprefs (UserLogin,Name,PropValue) values (?,'AppHeight',?)";
 				dbComm.CommandText = sql;
 				dbComm.Parameters.Clear();
 				dbComm.Parameters.AddWithValue("@login", login);
@@ -728,7 +729,7 @@ namespace Telvizo.DalteTro.Console
 				dbComm.ExecuteNonQuery();
 				dbConn.Close();
 
-				sql = "Insert into Userprefs (UserLogin,Name,Value) values (?,'AppTop',?)";
+				sql = "Insert into Userprefs (UserLogin,Name,PropValue) values (?,'AppTop',?)";
 				dbComm.CommandText = sql;
 				dbComm.Parameters.Clear();
 				dbComm.Parameters.AddWithValue("@login", login);
@@ -738,7 +739,7 @@ namespace Telvizo.DalteTro.Console
 				dbComm.ExecuteNonQuery();
 				dbConn.Close();
 
-				sql = "Insert into Userprefs (UserLogin,Name,Value) values (?,'AppLeft',?)";
+				sql = "Insert into Userprefs (UserLogin,Name,PropValue) values (?,'AppLeft',?)";
 				dbComm.CommandText = sql;
 				dbComm.Parameters.Clear();
 				dbComm.Parameters.AddWithValue("@login", login);

@@ -23,7 +23,7 @@ namespace DalteTro.Tests
 
 		public static void Use()
 		{
-			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "daltetro-test-registry"));
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "daltetro-test-registry-" + System.Diagnostics.Process.GetCurrentProcess().Id));
 			Environment.CurrentDirectory = InstallDir;
 			CStaticHelpers.StartupFolder = InstallDir;
 			CStaticHelpers.CurrentRunMode = RunMode.RunInJobManager; // no message boxes
