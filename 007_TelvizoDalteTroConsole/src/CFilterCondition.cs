@@ -23,7 +23,8 @@ namespace Telvizo.DalteTro.Console
 		public string ParentNodePath = "";
 		public PROPERTY_TYPES PropertyType = PROPERTY_TYPES.NOTNEEDED;
 		public ArrayList ValueList = new ArrayList();
-		public ArrayList NodesList;
+		/// <summary>a group's children; empty for a leaf, so a loaded empty group can be searched</summary>
+		public ArrayList NodesList = new ArrayList();
 
 		public CFilterCondition()
 		{

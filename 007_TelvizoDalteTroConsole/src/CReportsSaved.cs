@@ -651,7 +651,8 @@ namespace Telvizo.DalteTro.Console
 			bytes=memStream.ToArray();
 			// MemoryStream.ToArray already gives the full buffer; decoding with the same Unicode
 			// encoding as the writer yields the XML text.
-			string xml = System.Text.Encoding.Unicode.GetString(bytes);
+			// The writer's byte order mark is not part of the text (XmlDocument.LoadXml refuses it).
+			string xml = System.Text.Encoding.Unicode.GetString(bytes).TrimStart('\uFEFF');
 			
 			// The quote-doubled copy is used only for the report properties update; the database
 			// write itself goes through parameters with the raw xml.
