@@ -1494,8 +1494,12 @@ namespace BaseClassForReports
 			if (RunsInJobManager)
 				return;
 			
+			// Hidden first: under Mono a wait window closed while still shown stays on screen.
 			if (myFrmWait != null)
+			{
+				myFrmWait.Hide();
 				myFrmWait.Close();
+			}
 
 			// Cleared so that the next InitWaitHelper builds a new form.
 			myFrmWait = null;
