@@ -1494,11 +1494,13 @@ namespace BaseClassForReports
 			if (RunsInJobManager)
 				return;
 			
-			// Hidden first: under Mono a wait window closed while still shown stays on screen.
+			// Under Mono a wait window closed while a modal form (the filter form) is active stays
+			// on screen: it is hidden and disposed as well.
 			if (myFrmWait != null)
 			{
 				myFrmWait.Hide();
 				myFrmWait.Close();
+				myFrmWait.Dispose();
 			}
 
 			// Cleared so that the next InitWaitHelper builds a new form.
