@@ -32,10 +32,6 @@ namespace Telvizo.DalteTro.Console
         /// time.
         /// </summary>
         protected static DataSourceTypes dbtype = DataSourceTypes.Invalid;
-        public static DataSourceTypes DBType
-        {
-            get { return dbtype; }
-        }
         #endregion
 
         #region constructor/Destructor

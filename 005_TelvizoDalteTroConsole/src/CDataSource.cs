@@ -123,23 +123,23 @@ namespace Telvizo.DalteTro.Console {
 			bool	bStatus = false;
 			string	strQuery = "";
 
-			// Values are quoted with EscapeSql. Type and iID are ints, so they are inserted as
-			// numbers.
-			if( iID == 0 ) {
-				strQuery = "INSERT INTO DataSources (DataSourceName, DataSourceType, DSN, UID, Pass, DataContainer, DetailPropertyTable) VALUES ('"
-							+ EscapeSql( DataSourceName ) + "'," + Type + " ,'" + EscapeSql( DSN ) + "','" + EscapeSql( UID ) + "','"
-							+ EscapeSql( Pass ) + "','" + EscapeSql( DataContainer ) + "','" + EscapeSql( DetailPropertyTable ) + "')";
-			} else {
-				strQuery = "UPDATE DataSources SET DataSourceName='" + EscapeSql( DataSourceName ) + "',DataSourceType="
-							+ Type +",dsn='" + EscapeSql( DSN ) +"',uid='" + EscapeSql( UID ) + "',pass='" + EscapeSql( Pass ) + "',DataContainer='"
-							+ EscapeSql( DataContainer ) + "',DetailPropertyTable='" + EscapeSql( DetailPropertyTable ) + "'"
-							+ "WHERE id=" + iID;
-			}
-
 			ResetErrStatus();
 
 			try { 
 				CDBLayer	oDB = CDBHelperObject.CreateDBObject();
+				// Values are quoted with EscapeSql. Type and iID are ints, so they are inserted as
+				// numbers.
+				if( iID == 0 ) {
+					strQuery = "INSERT INTO DataSources (DataSourceName, DataSourceType, DSN, UID, Pass, DataContainer, DetailPropertyTable) VALUES ('"
+								+ EscapeSql( DataSourceName, oDB ) + "'," + Type + " ,'" + EscapeSql( DSN, oDB ) + "','" + EscapeSql( UID, oDB ) + "','"
+								+ EscapeSql( Pass, oDB ) + "','" + EscapeSql( DataContainer, oDB ) + "','" + EscapeSql( DetailPropertyTable, oDB ) + "')";
+				} else {
+					strQuery = "UPDATE DataSources SET DataSourceName='" + EscapeSql( DataSourceName, oDB ) + "',DataSourceType="
+								+ Type +",dsn='" + EscapeSql( DSN, oDB ) +"',uid='" + EscapeSql( UID, oDB ) + "',pass='" + EscapeSql( Pass, oDB ) + "',DataContainer='"
+								+ EscapeSql( DataContainer, oDB ) + "',DetailPropertyTable='" + EscapeSql( DetailPropertyTable, oDB ) + "'"
+								+ "WHERE id=" + iID;
+				}
+
 				oDB.CommandText = strQuery;
 				oDB.executeNonSelectQuery();
 				oDB.Close();
@@ -163,7 +163,7 @@ namespace Telvizo.DalteTro.Console {
 				oDB.CommandText = "SELECT DataSources.id, DataSources.datasourcename, DataSources.datasourcetype," +
 									" DataSources.dsn, DataSources.uid, DataSources.pass, " +
 									"DataSources.DataContainer, DataSources.DetailPropertyTable FROM DataSources " +
-									"WHERE DataSources.datasourcename='" + EscapeSql( name ) + "'";
+									"WHERE DataSources.datasourcename='" + EscapeSql( name, oDB ) + "'";
 				// GetString throws on a NULL column. That exception is caught below and the load
 				// reports false.
 				if( oDB.Read() ) {
@@ -345,12 +345,12 @@ namespace Telvizo.DalteTro.Console {
 		/// <summary>
 		/// Escapes single quotes for use inside a SQL string literal.
 		/// </summary>
-		private static string EscapeSql( string value ) {
+		private static string EscapeSql( string value, CDBLayer db ) {
 			// Doubles each single quote, so that the value stays inside its SQL literal. For
 			// example, O'Brien becomes O''Brien. Null passes through unchanged.
 			// MySQL also reads a backslash as an escape (text-file paths such as C:\logs\*.log).
 			if( value == null ) { return value; }
-			if( CDBHelperObject.DBType == DataSourceTypes.MySQL ) { value = value.Replace( "\\", "\\\\" ); }
+			if( db != null && db.Type == DataSourceTypes.MySQL ) { value = value.Replace( "\\", "\\\\" ); }
 			return value.Replace( "'", "''" );
 		}
 		#endregion
