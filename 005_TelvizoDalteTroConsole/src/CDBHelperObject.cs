@@ -146,7 +146,7 @@ namespace Telvizo.DalteTro.Console
             string driver = "";
             try 
             {
-                OdbcConnection c = new OdbcConnection ( "dsn=" + CGlobalSettings.DatabaseDSN + ";uid=" + CGlobalSettings.DatabaseUser + ";pwd=" + CGlobalSettings.DatabasePass );
+                OdbcConnection c = new OdbcConnection ( CGlobalSettings.ConnectionString );
                 c.Open();
                 driver = c.Driver.ToLower();
                 c.Close();

@@ -14,6 +14,12 @@ namespace Telvizo.DalteTro.Console
 		}
 
 		/*static fields*/
+		/// <summary>the ODBC connection string of the configured DSN, user and password</summary>
+		public static string ConnectionString
+		{
+			get { return "dsn=" + DatabaseDSN + ";uid=" + DatabaseUser + ";pwd=" + DatabasePass; }
+		}
+
 		public static string DatabaseDSN
 		{
 			get { return strDSN; }

@@ -89,7 +89,7 @@ namespace Telvizo.DalteTro.Console
 		public void Load(int savedReportId)
 		{
 			id = savedReportId;
-			OdbcConnection cn = new OdbcConnection("dsn=" + CGlobalSettings.DatabaseDSN + ";uid=" + CGlobalSettings.DatabaseUser + ";pwd=" + CGlobalSettings.DatabasePass);
+			OdbcConnection cn = new OdbcConnection(CGlobalSettings.ConnectionString);
 			try
 			{
 				cn.Open();

@@ -253,8 +253,7 @@ namespace Telvizo.DalteTro.Console
 
         public static bool AssociateDataSourceWithFormat(int dataSourceId, string formatName)
         {
-            System.Data.Odbc.OdbcConnection cn = new System.Data.Odbc.OdbcConnection(
-                "dsn=" + CGlobalSettings.DatabaseDSN + ";uid=" + CGlobalSettings.DatabaseUser + ";pwd=" + CGlobalSettings.DatabasePass);
+            System.Data.Odbc.OdbcConnection cn = new System.Data.Odbc.OdbcConnection(CGlobalSettings.ConnectionString);
             try
             {
                 cn.Open();

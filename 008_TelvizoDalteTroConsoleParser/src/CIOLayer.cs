@@ -79,7 +79,7 @@ namespace Telvizo.DalteTro.Console.Parser
         internal static DataTable ReadConfig(string szSQL, object oValue)
         {
             DataTable dt = new DataTable();
-            using (OdbcConnection cn = new OdbcConnection("dsn=" + CGlobalSettings.DatabaseDSN + ";uid=" + CGlobalSettings.DatabaseUser + ";pwd=" + CGlobalSettings.DatabasePass))
+            using (OdbcConnection cn = new OdbcConnection(CGlobalSettings.ConnectionString))
             {
                 OdbcCommand cmd = new OdbcCommand(szSQL, cn);
                 cmd.Parameters.AddWithValue("@p", oValue);
