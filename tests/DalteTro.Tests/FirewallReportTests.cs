@@ -1,7 +1,7 @@
 using System;
 using System.IO;
-using System.Reflection;
 using Xunit;
+using CrystalDecisions.Shared;
 using Telvizo.DalteTro.Console;
 
 namespace DalteTro.Tests
@@ -18,9 +18,6 @@ namespace DalteTro.Tests
 		public FirewallReportTests()
 		{
 			TestDatabase.Reset();
-			TestDatabase.Execute("UPDATE DataSources SET DSN = '" + TestDatabase.Dsn + "'"); // the seeded source of the local tables
-			TestDatabase.Execute("INSERT INTO SavedReports (ID, RTID, XML) VALUES (1, 1, '')");
-			TestDatabase.Execute("INSERT INTO reportproperties_has_datasources (reportproperties_id, datasources_id) VALUES (1, 1)");
 		}
 
 		private static void Pix(string tag, string message, DateTime time)
@@ -29,33 +26,13 @@ namespace DalteTro.Tests
 				+ time.ToString("yyyy-MM-dd HH:mm:ss") + "', '%" + tag + ":', ' " + message + "')");
 		}
 
-		private static object Load(string dll)
-		{
-			Assembly assembly = Assembly.LoadFrom(Path.Combine(TestDatabase.InstallDir, "Reports", dll + ".dll"));
-			return Activator.CreateInstance(assembly.GetType(dll));
-		}
-
-		/// <summary>saves the report's semantic objects, sets it up as the console does, runs it and returns the exported text</summary>
+		/// <summary>runs the report for its semantic object as the console does and returns the exported text</summary>
 		private static string Run(object report)
 		{
 			Type type = report.GetType();
-			foreach (string name in (string[])type.GetProperty("RequiredSemObj").GetValue(report, null))
-				TestDatabase.Execute("INSERT INTO reportproperties_has_semobjlib (reportproperties_id, semobjlib_name) VALUES (1, '" + name + "')");
-			type.GetProperty("CurrentDirectory").SetValue(report, TestDatabase.InstallDir, null);
-			type.GetProperty("LicenseName").SetValue(report, "test", null);
 			type.GetProperty("GenerateReportType").SetValue(report, 1, null);
-			type.GetProperty("OpenReport").SetValue(report, false, null);
-			type.GetProperty("OpenInReportViewer").SetValue(report, false, null);
-			type.GetProperty("ExportIntoFile").SetValue(report, true, null);
-			type.GetProperty("ExportIntoFileType").SetValue(report, CStaticHelpers.GetCrystalTypeAsExportFormatType("Text (*.txt)"), null);
-			type.GetProperty("SavePath").SetValue(report, Path.GetTempPath(), null);
-			type.GetProperty("IsDatabaseReport").SetValue(report, false, null);
-			type.GetProperty("ReportProperties").SetValue(report, new CReportProperties(1), null);
-			type.GetMethod("startAlgo").Invoke(report, null);
-			string file = (string)type.GetProperty("SavePathForJM").GetValue(report, null);
-			string text = File.ReadAllText(file);
-			File.Delete(file);
-			return text;
+			string semObject = ((string[])type.GetProperty("RequiredSemObj").GetValue(report, null))[0];
+			return File.ReadAllText(ReportRun.Run(report, semObject, ExportFormatType.Text));
 		}
 
 		[Fact]
@@ -66,7 +43,7 @@ namespace DalteTro.Tests
 			Pix("PIX-5-304001", "10.0.0.6 Accessed URL 192.0.2.10:/index.html", Today);
 			Pix("PIX-6-302013", "Built outbound TCP connection 17 for outside:192.0.2.9/80 (192.0.2.9/80) to inside:10.0.0.5/1025 (10.0.0.5/1025)", Today);
 
-			string text = Run(Load("AccessedWebSitesReport.AccessedWebSitesReport"));
+			string text = Run(ReportRun.Load("AccessedWebSitesReport.AccessedWebSitesReport"));
 
 			Assert.Contains("192.0.2.10\t/index.html\t10.0.0.5\t2", text);
 			Assert.Contains("192.0.2.10\t/index.html\t10.0.0.6\t1", text);
@@ -80,7 +57,7 @@ namespace DalteTro.Tests
 				Pix("PIX-4-106023", "Deny tcp src outside:192.0.2.7/4711 dst inside:10.0.0.5/23 by access-group outside_in", Today);
 			Pix("PIX-4-106023", "Deny tcp src outside:192.0.2.8/4712 dst inside:10.0.0.5/23 by access-group outside_in", Today);
 			Pix("PIX-4-106023", "Deny tcp src outside:192.0.2.9/4713 dst inside:10.0.0.5/80 by access-group outside_in", Today);
-			object report = Load("BlockedPortsActivity");
+			object report = ReportRun.Load("BlockedPortsActivity");
 			report.GetType().GetProperty("Count").SetValue(report, 2, null);
 
 			string text = Run(report);
@@ -98,7 +75,7 @@ namespace DalteTro.Tests
 			Pix("PIX-1-106021", "Deny TCP reverse path check from 10.0.0.3 to 192.0.2.1 on interface outside", Today.AddDays(-1));
 			Pix("PIX-6-302013", "Built outbound TCP connection 18", Today);
 
-			string text = Run(Load("PossibleAttacksReport.PossibleAttacksReport"));
+			string text = Run(ReportRun.Load("PossibleAttacksReport.PossibleAttacksReport"));
 
 			Assert.Contains("PIX-2-106016\tDeny IP spoof from (IP_addr) to IP_addr on interface int_name\t2", text);
 			Assert.DoesNotContain("PIX-1-106021", text);
@@ -110,7 +87,7 @@ namespace DalteTro.Tests
 		{
 			Pix("PIX-2-106016", "Deny IP spoof from (10.0.0.1) to 192.0.2.1 on interface outside", Today);
 			Pix("PIX-1-106021", "Deny TCP reverse path check from 10.0.0.3 to 192.0.2.1 on interface outside", Today.AddDays(-1));
-			object report = Load("PossibleAttacksReport.PossibleAttacksReport");
+			object report = ReportRun.Load("PossibleAttacksReport.PossibleAttacksReport");
 			report.GetType().GetProperty("DateToGenerateReportOn").SetValue(report, Today.AddDays(-1), null);
 
 			string text = Run(report);
@@ -126,7 +103,7 @@ namespace DalteTro.Tests
 			Pix("PIX-6-302013", "Built outbound TCP connection 18", Today);
 			Pix("PIX-4-106023", "Deny tcp src outside:192.0.2.7/4711 dst inside:10.0.0.5/23", Today);
 
-			string text = Run(Load("SummaryByMessageType"));
+			string text = Run(ReportRun.Load("SummaryByMessageType"));
 
 			Assert.Contains("PIX-6-302013\t Built outbound TCP connection 17\t2", text);
 			Assert.Contains("PIX-4-106023\t Deny tcp src outside:192.0.2.7/4711 dst inside:10.0.0.5/23\t1", text);
@@ -139,7 +116,7 @@ namespace DalteTro.Tests
 			Pix("PIX-4-106023", "Deny tcp src outside:192.0.2.8/4712 dst inside:10.0.0.5/23 by access-group outside_in", Today);
 			Pix("PIX-6-302013", "Built outbound TCP connection 17", Today);
 
-			string text = Run(Load("SummaryBySeverityLevel.SummaryBySeverityLevel"));
+			string text = Run(ReportRun.Load("SummaryBySeverityLevel.SummaryBySeverityLevel"));
 
 			Assert.Contains("Warning\tPIX-4-106023\t" + Today.AddHours(-1).ToString() + "\t", text);
 			Assert.Contains("outside:xxxx/xxxx dst inside:10.0.0.5/23 by access-group outside_in\t2", text);
@@ -152,7 +129,7 @@ namespace DalteTro.Tests
 			Pix("PIX-6-302013", "Built outbound TCP connection 17", Today);
 			Pix("PIX-6-302013", "Built outbound TCP connection 18", Today);
 			Pix("PIX-6-302015", "Built outbound UDP connection 19", Today);
-			object report = Load("SummaryBySeverityLevel.SummaryBySeverityLevel");
+			object report = ReportRun.Load("SummaryBySeverityLevel.SummaryBySeverityLevel");
 			report.GetType().GetProperty("RecordCount").SetValue(report, 1L, null);
 			report.GetType().GetProperty("SortAscending").SetValue(report, false, null);
 
