@@ -762,6 +762,7 @@ using System.Drawing;
 
 			sw.WriteLine(strPath);
 			sw.Flush();	
+			sw.Close();
 		
 			this.reportContents = strPath;
 
