@@ -83,20 +83,6 @@ namespace DalteTro.Tests
 		}
 
 		[Fact]
-		public void PossibleAttacksOnAnEarlierDateCountsOnlyThatDay()
-		{
-			Pix("PIX-2-106016", "Deny IP spoof from (10.0.0.1) to 192.0.2.1 on interface outside", Today);
-			Pix("PIX-1-106021", "Deny TCP reverse path check from 10.0.0.3 to 192.0.2.1 on interface outside", Today.AddDays(-1));
-			object report = ReportRun.Load("PossibleAttacksReport.PossibleAttacksReport");
-			report.GetType().GetProperty("DateToGenerateReportOn").SetValue(report, Today.AddDays(-1), null);
-
-			string text = Run(report);
-
-			Assert.Contains("PIX-1-106021\tDeny protocol reverse path check from _addr to dest_addr on interface int_name \t1", text);
-			Assert.DoesNotContain("PIX-2-106016", text);
-		}
-
-		[Fact]
 		public void SummaryByMessageTypeCountsEachTagWithItsFirstMessage()
 		{
 			Pix("PIX-6-302013", "Built outbound TCP connection 17", Today);

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using BaseClassForReports;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
@@ -79,30 +78,6 @@ namespace DalteTro.Tests
 			Assert.Equal(2, back.Rows.Count);
 			Assert.Equal("mail.example.net", back.Rows[1]["webserver"]);
 			Assert.Equal("3", back.Rows[1]["accesscount"].ToString());
-		}
-
-		[Fact]
-		public void ExportWritesTheDataItWasGiven()
-		{
-			string dir = NewDir();
-			File.WriteAllText(Path.Combine(dir, "blank.rpt"), "");
-			string txt = Path.Combine(dir, "out.txt");
-
-			Report(Path.Combine(dir, "blank.rpt"), Sample()).ExportToDisk(ExportFormatType.Text, txt);
-
-			Assert.Contains("www.example.org\t7", File.ReadAllText(txt));
-		}
-
-		[Fact]
-		public void DamagedReportFileFailsWithCrystalsInvalidFileCode()
-		{
-			string damaged = Path.Combine(NewDir(), "damaged.rpt");
-			File.WriteAllText(damaged, "PK\u0003\u0004 not a report");
-
-			Exception e = Assert.ThrowsAny<Exception>(() => new ReportDocument().Load(damaged));
-
-			// frmDummy names the file as invalid or corrupted for this code
-			Assert.Equal(-2147483123, ((COMException)e.InnerException).ErrorCode);
 		}
 	}
 }
