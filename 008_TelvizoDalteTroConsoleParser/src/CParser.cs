@@ -47,10 +47,8 @@ namespace Telvizo.DalteTro.Console.Parser
 
                 if (ReadTemplate())
                 {
-                    // The result of Parse is not checked, so a record whose parsing stopped early
-                    // still goes to the filter with the properties gathered so far.
-                    Parse();
-                    if (CheckFilter())
+                    // A record whose parsing failed is skipped like one without a template.
+                    if (Parse() && CheckFilter())
                     {
                         return propertyList;
                     }
@@ -303,12 +301,11 @@ namespace Telvizo.DalteTro.Console.Parser
             if (bEval == EVALSUM.TRUE)
                 return true;
             
-            // A FALSE result is also accepted, so only an invalid expression result rejects a
-            // record.
+            // A FALSE result rejects the record, as does an invalid expression result.
             if (bEval == EVALSUM.FALSE)
             {
  
-                return true;
+                return false;
                 
             }
 

@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.IO;
+using BaseClassForReports;
 using Xunit;
 using Telvizo.DalteTro.Console;
 using Telvizo.DalteTro.Console.Parser;
@@ -83,6 +85,57 @@ namespace DalteTro.Tests
 			Assert.Equal(1, records.Count);
 			Assert.Equal("fw1", ((Hashtable)records[0])["fromhost"]);
 			Assert.Equal("PIX-2-106016", ((Hashtable)records[0])["syslogtag"]);
+		}
+
+		/// <summary>a report plug-in reading its records through the base class</summary>
+		class RecordsReport : ReportsBaseClass
+		{
+			public ArrayList Read() { return ReadRecords(); }
+		}
+
+		/// <summary>the records a report gets when the seeded data source 1 is today's text file holding these lines</summary>
+		private static ArrayList TextFileRecords(int savedReportId, params string[] lines)
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "parser-text-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			File.WriteAllLines(Path.Combine(dir, "vpn-" + DateTime.Now.ToString("yyyyMMdd") + ".log"), lines);
+			TestDatabase.Execute("UPDATE DataSources SET DataSourceType = 0, DataContainer = '" + dir + "/vpn-%Y%m%d.log' WHERE ID = 1");
+			RecordsReport report = new RecordsReport();
+			report.ReportProperties = new CReportProperties(savedReportId);
+			return report.Read();
+		}
+
+		[Fact]
+		public void TextFileRecordsFailingTheReportFilterAreLeftOut()
+		{
+			string filter = "<SavedFilter><Filter>"
+				+ "<Condition0><IsRoot>True</IsRoot><IsLeaf>False</IsLeaf><BranchOperation>0</BranchOperation><ParentNodePath>$</ParentNodePath></Condition0>"
+				+ "<Condition1><IsRoot>False</IsRoot><IsLeaf>True</IsLeaf><ColumnName>Message</ColumnName><OperatorIndex>0</OperatorIndex><IsValueSet>True</IsValueSet><ParentNodePath>$0$</ParentNodePath><PropertyType>1</PropertyType><Values><Value0>alice</Value0></Values></Condition1>"
+				+ "</Filter></SavedFilter>";
+			int report = SavedReport(filter, "VPN-User-Activity");
+
+			ArrayList records = TextFileRecords(report,
+				"SEV=3 AUTH/5 RPT=1 192.0.2.5 Authentication rejected: Reason = User was not found handle = 1, server = (none), user = alice, domain = <not specified>",
+				"SEV=3 AUTH/5 RPT=2 192.0.2.6 Authentication rejected: Reason = User was not found handle = 2, server = (none), user = bob, domain = <not specified>");
+
+			Assert.Equal(1, records.Count);
+			Assert.Contains("user = alice", (string)((Hashtable)records[0])["message"]);
+		}
+
+		[Fact]
+		public void TextFileRecordsFailingARequiredTemplateStepAreDropped()
+		{
+			TestDatabase.Execute("INSERT INTO keylist (name, format_formatname) VALUES ('PIX-Text', 'MonitorWare SystemEvents')");
+			TestDatabase.Execute("INSERT INTO keyoperations (keylist_name, property, operationtype, stringval, pos) VALUES ('PIX-Text', 'message', " + (int)OperationTypes.UpTo + ", '%PIX-', 1)");
+			TestDatabase.Execute("INSERT INTO templates (keylist_name, property, operationtype, stringval, pos, propertyout, intval, optional) VALUES ('PIX-Text', 'message', " + (int)OperationTypes.Character_Match + ", '%', 1, 'filler', 0, 0)");
+			TestDatabase.Execute("INSERT INTO templates (keylist_name, property, operationtype, stringval, pos, propertyout, intval, optional) VALUES ('PIX-Text', 'message', " + (int)OperationTypes.UpTo + ", ':', 2, 'syslogtag', 0, 0)");
+			TestDatabase.Execute("INSERT INTO semobjlib_has_keylist (semobjlib_name, keylist_name) VALUES ('Firewall-Summary', 'PIX-Text')");
+			int report = SavedReport("", "Firewall-Summary");
+
+			ArrayList records = TextFileRecords(report, "%PIX-4-106023: Deny tcp src outside:192.0.2.7/4711", "%PIX-4-106023 no colon after the tag");
+
+			Assert.Equal(1, records.Count);
+			Assert.Equal("PIX-4-106023", ((Hashtable)records[0])["syslogtag"]);
 		}
 
 		[Fact]
