@@ -281,14 +281,14 @@ namespace Telvizo.DalteTro.Console
 		}
 
 		/// <summary>
-		/// Each idle event pushes the deadline forward. For example, now = 1000 and wait = 600
-		/// gives nIdleStart = 1600, so the deadline keeps moving while the active form keeps going
-		/// idle.
+		/// The first idle event of an idle period sets the deadline: now = 1000 and wait = 600
+		/// gives nIdleStart = 1600. Later idle events leave it until it is reset to 0 (the main
+		/// form activated or deactivated, or the cleanup run).
 		/// </summary>
 		public static void ApplicationIdle(object sender, EventArgs e)
 		{
 
-			if ( CMWGlobals.Initialized && CMWGlobals.myMainForm != null && CMWGlobals.myMainForm.bActiveForm )
+			if ( CMWGlobals.Initialized && CMWGlobals.myMainForm != null && CMWGlobals.myMainForm.bActiveForm && CMWGlobals.nIdleStart == 0 )
 			{
 				CMWGlobals.nIdleStart = CStaticHelpers.Ticks2UnixTimeStamp(System.DateTime.Now.Ticks ) +  CMWGlobals.nWaitTimeForAutoDelete;
 			}

@@ -88,6 +88,27 @@ namespace DalteTro.Tests
 		}
 
 		[Fact]
+		public void LaterIdleEventsLeaveTheIdleDeadlineWhereTheFirstSetIt()
+		{
+			CStaticHelpers.ReportsPath = Path.Combine(TestDatabase.InstallDir, "Reports") + "/";
+			CMWGlobals.myMainForm = new frmMainForm();
+			CMWGlobals.myMainForm.bActiveForm = true;
+			CMWGlobals.Initialized = true;
+			CMWGlobals.nWaitTimeForAutoDelete = 10;
+			CMWGlobals.nIdleStart = 0;
+			CStartup.ApplicationIdle(null, EventArgs.Empty);
+			long deadline = CMWGlobals.nIdleStart;
+			Thread.Sleep(1100);
+			CStartup.ApplicationIdle(null, EventArgs.Empty); // e.g. after a tick of the service-state timer
+			long after = CMWGlobals.nIdleStart;
+			CMWGlobals.Initialized = false;
+			CMWGlobals.myMainForm = null;
+
+			Assert.True(deadline > 0);
+			Assert.Equal(deadline, after);
+		}
+
+		[Fact]
 		public void AnUnknownBasisDeletesNothing()
 		{
 			AddEvent("old", 100, null);
