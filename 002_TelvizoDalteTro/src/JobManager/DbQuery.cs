@@ -84,12 +84,12 @@ namespace Telvizo.DalteTro.JobManager
         
             try
             {
-                // The reader is returned while its connection is still open, and nothing here
-                // closes it, so the caller must close or dispose the reader to release the
+                // The reader is returned while its connection is still open; the reader owns the
+                // connection, so the caller must close or dispose the reader to release the
                 // connection.
-                dr = cmd.ExecuteReader();
+                dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
             }
-            catch (Exception ex) {throw ex;}
+            catch (Exception ex) { conn.Close(); throw ex; }
             finally
             { }
 
