@@ -16,6 +16,7 @@ namespace DalteTro.Tests
 			public void Start() { OnStart(new string[0]); }
 			public void Stop() { OnStop(); }
 			public void Tick() { OnTimer(null, null); }
+			public bool Checking { get { return timer1.Enabled; } }
 		}
 
 		static readonly string Day = DateTime.Now.DayOfWeek.ToString().ToLower();
@@ -110,6 +111,17 @@ namespace DalteTro.Tests
 			Assert.Contains("Subject: Nightly VPN", mail);
 			Assert.Contains("carol", mail);
 			Assert.Empty(Directory.GetFiles(TestDatabase.InstallDir, "*VPNLockedAccounts*.txt")); // the sent report is deleted
+		}
+
+		[Fact]
+		public void AReportThatFailsToLoadLeavesTheTimerRunning()
+		{
+			Schedule("Uninstalled", "file").write();
+			JobManager jm = Started();
+			jm.Tick();
+			bool checking = jm.Checking;
+			jm.Stop();
+			Assert.True(checking);
 		}
 
 		[Fact]

@@ -343,6 +343,7 @@ namespace Telvizo.DalteTro.JobManager
             {
                 CDebugLogger.WriteDebugLog("MWCJobManager|OnTimer| exception occured: " + ex.ToString(), DebugLevel.Normal);
                 CStaticHelpers.WriteEventLogEntry(ex.ToString(), System.Diagnostics.EventLogEntryType.Error);
+                timer1.Enabled = true;
             }
         }
         /*
@@ -868,6 +869,7 @@ namespace Telvizo.DalteTro.JobManager
                     new System.IO.StreamReader(fsFileStream);
                 string szString;
                 szString = srStreamReader.ReadToEnd();
+                srStreamReader.Close();
                 fsFileStream = null;
                 srStreamReader = null;
                 GC.Collect();
