@@ -171,9 +171,14 @@ public class frmReport : System.Windows.Forms.Form
 
 			StartProgressBar(ProgressBarThread);
 		
-			myCrystalViewer.ReportSource = myRep;
-
-			EndProgressBar(ProgressBarThread);
+			try
+			{
+				myCrystalViewer.ReportSource = myRep;
+			}
+			finally
+			{
+				EndProgressBar(ProgressBarThread);
+			}
 		}
 		catch(Exception exp)
 		{
@@ -229,12 +234,15 @@ public class frmReport : System.Windows.Forms.Form
 			// Terminate is never set, so the loop runs until EndProgressBar aborts the thread.
 			while (!Terminate)
 			{
-				PBStatus.Value += 1;
-				// The limit keeps moving ahead of the value, so the bar never fills. At Maximum
-				// 100, value 96 raises Maximum to 150. Integer division keeps 150/100 at 1, so
-				// value 97 raises it to 200.
-				if ((PBStatus.Value/(PBStatus.Maximum/100)) > 95)	
-					PBStatus.Maximum += ((PBStatus.Maximum/100) * 50);
+				this.BeginInvoke((MethodInvoker)delegate
+				{
+					PBStatus.Value += 1;
+					// The limit keeps moving ahead of the value, so the bar never fills. At Maximum
+					// 100, value 96 raises Maximum to 150. Integer division keeps 150/100 at 1, so
+					// value 97 raises it to 200.
+					if ((PBStatus.Value/(PBStatus.Maximum/100)) > 95)	
+						PBStatus.Maximum += ((PBStatus.Maximum/100) * 50);
+				});
 				Thread.Sleep(100);		
 			}
 		}
