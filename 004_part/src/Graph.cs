@@ -106,7 +106,7 @@ public class Graph
                 			// Example: value 30, series max 60, table height 200 gives a bar 100
                 			// pixels high. Values are parsed as long, so text that is not an
                 			// integer throws.
-                			fHeight = (int)((fVal/lMaxBarValue)*imaxHight);
+                			fHeight = (lMaxBarValue == 0) ? 0 : (int)((fVal/lMaxBarValue)*imaxHight);
                 			szHTML+="<img src=\""+szBasePath+"/barrevk.png\" width=\""+szBarWidth+"\" height=\""+fHeight.ToString()+"\" alt=\""+fVal.ToString()+"\">";
                 			szHTML+="</TD>";
 			}
