@@ -63,10 +63,10 @@ namespace Telvizo.DalteTro.Console
         New = 1,
         Edit = 2,
         /// <summary>
-        /// Edit and Delete share the value 2, so they compare equal and cannot be told apart at run
+        /// Delete has its own value, distinct from Edit, so the two can be told apart at run
         /// time.
         /// </summary>
-        Delete = 2
+        Delete = 3
     }
     #endregion
 
