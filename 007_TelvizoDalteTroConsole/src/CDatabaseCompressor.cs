@@ -708,6 +708,11 @@ namespace Telvizo.DalteTro.Console
             if (backupRequired)
             {
                 backup();
+                // A cancelled backup leaves events unsaved, so nothing is deleted.
+                if (!continueBackup)
+                {
+                    return;
+                }
             }
             if (!onlyBackupRequired)
             {

@@ -139,6 +139,24 @@ namespace DalteTro.Tests
 		}
 
 		[Fact]
+		public void ABackupCancelledBeforeItsEndDeletesNothing()
+		{
+			AddEvent("old1", 100, "1234");
+			AddEvent("old2", 90, null);
+			string before = Events();
+			string file = Path.Combine(Path.GetTempPath(), "daltetro-cancelled-" + Guid.NewGuid().ToString("N"));
+			string where = "ReceivedAt < " + CMWGlobals.ModifyString(DateTime.UtcNow.AddDays(-30));
+			Label messages = new Label();
+			CDatabaseCompressor compressor = new CDatabaseCompressor(CMWGlobals.ConnectionString, where, false, file,
+				true, new ProgressBar(), 2, new Button(), messages, false);
+			// the user presses Cancel while the backup runs
+			messages.TextChanged += delegate { if (messages.Text.StartsWith("Backup")) compressor.ContinueBackup = false; };
+			compressor.startCompression();
+			File.Delete(file);
+			Assert.Equal(before, Events());
+		}
+
+		[Fact]
 		public void CreateIndexesMakesTheIndexesAndRecordsThePreferenceAlsoWhenTheyExist()
 		{
 			CMWGlobals.Preferences.Clear();
