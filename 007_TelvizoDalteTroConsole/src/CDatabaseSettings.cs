@@ -1003,6 +1003,10 @@ namespace Telvizo.DalteTro.Console
 		/// <returns>Returns the number formatted for use in a query.</returns>
 		private static string toNumericLiteral(string value)
 		{
+			if(value.Trim().Length == 0)
+			{
+				return "null";
+			}
 			return decimal.Parse(value.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture);
 		}
 
