@@ -83,8 +83,8 @@ namespace Telvizo.DalteTro.Console
 				myCmd.ExecuteNonQuery();
 
                 //Now the we must know what the ID was just given to the new device.
-                myCmd.CommandText = "SELECT MAX(DeviceID) FROM Devices";
-                d.DeviceID = (int)myCmd.ExecuteScalar();
+                myCmd.CommandText = "SELECT @@IDENTITY";
+                d.DeviceID = Convert.ToInt32(myCmd.ExecuteScalar());
 
 				//Then we must add the device to the collection local inside the class.
 				this.Add(d.DeviceID, d);
@@ -400,8 +400,8 @@ namespace Telvizo.DalteTro.Console
 					myCmd.ExecuteNonQuery();
 
                     //Now the we must know what the ID was just given to the new device.
-                    myCmd.CommandText = "SELECT MAX(DeviceID) FROM Devices";
-                    d.DeviceID = (int)myCmd.ExecuteScalar();
+                    myCmd.CommandText = "SELECT @@IDENTITY";
+                    d.DeviceID = Convert.ToInt32(myCmd.ExecuteScalar());
 
 					//Then we must add the device to the collection local inside the class.
 					this.Add(d.DeviceID, d);
