@@ -194,9 +194,13 @@ namespace Telvizo.DalteTro.Console
                 }
 
 				// kbIds is not empty here, but the articles collection can still be empty if
-				// DeviceToKB refers to missing entries, which would leave the link query below
-				// with an empty WHERE.
+				// DeviceToKB refers to missing entries, so that case is reported as no result.
 				getKBEntries(query, articles);
+				if(articles.Count == 0)
+				{
+					MessageBox.Show(CMWGlobals.GetMsg("msg_kb_search"),CMWGlobals.GetMsg("cap_CKBManager"));
+					return null;
+				}
 
                 query = "select * from KBLinks where ";
                 for(int i = 0; i < articles.Count; i++)
@@ -688,6 +692,8 @@ namespace Telvizo.DalteTro.Console
 					}
 
 
+					if (querystring.Length == 0)
+						return iutid;
 					myCommand.CommandText = querystring;
 	
 					cn.Open();
