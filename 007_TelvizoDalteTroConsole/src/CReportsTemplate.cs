@@ -136,9 +136,8 @@ namespace Telvizo.DalteTro.Console
 				while(odr.Read())
 				{	
 					compString = odr.GetString(odr.GetOrdinal("xml"));
-					// This is a substring match on the path, so a path contained in a longer saved
-					// path also counts as present.
-					if(compString.IndexOf(this.path) != -1)
+					// The whole Path element is matched, so only an equal saved path counts as present.
+					if(compString.IndexOf(pathElement(this.path)) != -1)
 						return true;
 				}
 			}
@@ -153,6 +152,15 @@ namespace Telvizo.DalteTro.Console
 				cmd = null;
 			}
 			return false;
+		}
+
+		private static string pathElement(string p)
+		{
+			StringWriter sw = new StringWriter();
+			XmlTextWriter w = new XmlTextWriter(sw);
+			w.WriteElementString("Path", p);
+			w.Close();
+			return sw.ToString();
 		}
 
 		/// <summary>
