@@ -78,8 +78,8 @@ namespace Telvizo.DalteTro.Console
                     }
 
                     int idx = tzc.IndexOfKey(usr.TimeZone);
-                    CTimeZone tz = (CTimeZone)tzc.GetByIndex(idx);
-                    int offset = tz.UTCOffset;
+                    CTimeZone tz = idx >= 0 ? (CTimeZone)tzc.GetByIndex(idx) : null;
+                    int offset = tz != null ? tz.UTCOffset : 0;
                     dtTmp = dtTmp.AddMinutes(Convert.ToDouble(offset));
                     usr.LastLogon = dtTmp;
 
@@ -103,8 +103,8 @@ namespace Telvizo.DalteTro.Console
                     DateTime newLastLogon = DateTime.Now;
 
                     idx = tzc.IndexOfKey(usr.TimeZone);
-                    tz = (CTimeZone)tzc.GetByIndex(idx);
-                    offset = tz.UTCOffset;
+                    tz = idx >= 0 ? (CTimeZone)tzc.GetByIndex(idx) : null;
+                    offset = tz != null ? tz.UTCOffset : 0;
                     newLastLogon = newLastLogon.AddMinutes(-offset);
 
                     String sLastLogon = CMWGlobals.ModifyString(newLastLogon);
@@ -144,9 +144,9 @@ namespace Telvizo.DalteTro.Console
 	
 			try
 			{
-				CUser checkuser = verifyUser(usr.UserIDText,usr.Password);
+				bool available = isLoginIDAvailable(usr.UserIDText);
 								
-				if(checkuser == null)
+				if(available)
 				{
 					OdbcCommand cmd = new OdbcCommand();
 					cmd.CommandType = System.Data.CommandType.Text;

@@ -59,6 +59,8 @@ namespace DalteTro.Tests
 			CUser login = users.verifyUser("bob", "second");
 			Assert.Equal((int)CUser.UserTypes.User, login.UserType);
 			Assert.Equal(3, login.TimeZone);
+			TestDatabase.Execute("UPDATE Users SET HomeTZ = 999 WHERE UserIDText = 'bob'"); // a time zone no longer in the table
+			Assert.Equal(999, users.verifyUser("bob", "second").TimeZone);
 
 			Assert.True(users.remove("bob"));
 			Assert.Null(users.verifyUser("bob", "second"));
