@@ -139,6 +139,7 @@ namespace Telvizo.DalteTro.Console
 						myCommand.Connection = myConnection;
 						myCommand.ExecuteNonQuery();
 						myConnection.Close();
+						cup.IsNew = false;
 					}
 					else if ((cup.IsDirty) && (cup.Key.IndexOf("lastGenerated") == -1))
 					{
@@ -254,7 +255,8 @@ namespace Telvizo.DalteTro.Console
 					{
 						try
 						{
-							// Status here is the value cached by the controller.
+							// Status is refreshed from the service before it is checked.
+							sc.Refresh();
 							if (sc.Status != ServiceControllerStatus.Running)
 							{
 								sc.Start();
