@@ -328,6 +328,7 @@ namespace Telvizo.DalteTro.Console
 				myBackGroundThread = new Thread(new ThreadStart(BackGroundTasks));
 				myBackGroundThread.Priority = ThreadPriority.Lowest;
 				myBackGroundThread.Name = "BackgroundWorker";
+				myBackGroundThread.IsBackground = true;
 				myBackGroundThread.Start();
 												
 
