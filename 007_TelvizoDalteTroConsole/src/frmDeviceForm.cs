@@ -91,6 +91,11 @@ namespace Telvizo.DalteTro.Console
 			{
 				InitializeComponent();
 
+				txtIPA1.Leave += new System.EventHandler(this.txtIPA_Leave);
+				txtIPA2.Leave += new System.EventHandler(this.txtIPA_Leave);
+				txtIPA3.Leave += new System.EventHandler(this.txtIPA_Leave);
+				txtIPA4.Leave += new System.EventHandler(this.txtIPA_Leave);
+
 				//Get handle of statusbar
 				statusBar = CMWGlobals.StatusBar;
 
@@ -1266,6 +1271,10 @@ namespace Telvizo.DalteTro.Console
 				// stops the outer loop.
 				countIPA++;
 			}
+			if(ipaddress.EndsWith("."))
+			{
+				ipaSplitValue.Add("");
+			}
 			return ipaSplitValue;
 		}
 		#endregion
@@ -1279,6 +1288,9 @@ namespace Telvizo.DalteTro.Console
 			try
 			{
 				System.Windows.Forms.TextBox tb = (TextBox)sender;
+				// An empty box, as Clear leaves it, is not checked.
+				if(tb.Text.Length == 0)
+					return;
 
 				//Check whether text is a number
 				bool proceed = true;
