@@ -958,15 +958,21 @@ namespace Telvizo.DalteTro.Console
 			entryCellClass[0]="ReportEntryCell1";
 			entryCellClass[1]="ReportEntryCell2";
 
-			string template = (string)readTemplate();
+			string template;
+			try {
+				template = (string)readTemplate();
+			} catch(System.Exception ex) {
+				CStaticHelpers.HandleException(ex, true);
+				return false;
+			}
 
 			int recordNum=0;
 			ArrayList selectedRows=new ArrayList();
 			string filePath="";
 
-			foreach(DataRow dr in dt.Rows) {
+			foreach(DataRowView dr in dt.DefaultView) {
 				if(this.dtgView1.IsSelected(recordNum)) {
-					selectedRows.Add(dr);
+					selectedRows.Add(dr.Row);
 				}
 				recordNum++;
 			}
@@ -1054,9 +1060,9 @@ namespace Telvizo.DalteTro.Console
 			ArrayList selectedRows=new ArrayList();
 			string filePath="";
 
-			foreach(DataRow dr in dt.Rows) {
+			foreach(DataRowView dr in dt.DefaultView) {
 				if(this.dtgView1.IsSelected(recordNum)) {
-					selectedRows.Add(dr);
+					selectedRows.Add(dr.Row);
 				}
 				recordNum++;
 			}
@@ -1092,7 +1098,11 @@ namespace Telvizo.DalteTro.Console
 							object[] dataRow =((DataRow)dr).ItemArray;
 							csvRow="";
 							foreach(object data in dataRow) {
-								csvRow=csvRow + data.ToString() + ", ";
+								// A value holding the separator, a quote or a line break is quoted.
+								string value=data.ToString();
+								if(value.IndexOfAny(new char[] {',', '"', '\r', '\n'}) != -1)
+									value="\"" + value.Replace("\"", "\"\"") + "\"";
+								csvRow=csvRow + value + ", ";
 							}
 							len=csvRow.Length;
 							csvRow=csvRow.Substring(0,len-2);
@@ -2095,10 +2105,14 @@ namespace Telvizo.DalteTro.Console
 			} catch (System.Exception ex) {
 				throw ex;
 			} finally {
-				sr.Close();
-				sr=null;
-				fs.Close();
-				fs=null;
+				if(sr!=null) {
+					sr.Close();
+					sr=null;
+				}
+				if(fs!=null) {
+					fs.Close();
+					fs=null;
+				}
 			}
 			return templateValues;
 		}
