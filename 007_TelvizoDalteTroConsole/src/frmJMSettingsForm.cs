@@ -1377,6 +1377,9 @@ namespace Telvizo.DalteTro.Console
 
 				this.cboProfiles.SelectedIndex = 0;
 				currentProfile = this.cboProfiles.Text;
+				// The form is filled again from the keys of the selected profile.
+				resetValues();
+				fillFormDetails();
 
 				// Handlers are registered last. Otherwise the control changes made during load
 				// would mark isDataChanged, and the profile selection above would raise
