@@ -1309,7 +1309,7 @@ namespace Telvizo.DalteTro.Console
                     sbar.Panels[2].Text = u.DisplayName + " (" + (u.UserType == 0 ? "User" : "Admin") + ")";
                 }
                 // The Guest account cannot open user management from the main menu.
-                if (CMWGlobals.CurrentUser.DisplayName == "Guest")
+                if (CMWGlobals.CurrentUser != null && CMWGlobals.CurrentUser.DisplayName == "Guest")
                 {
                     mnuMngUsrs.Enabled = false;
                 }
@@ -2365,7 +2365,7 @@ namespace Telvizo.DalteTro.Console
                     ctxDevices.MenuItems[0].Visible = false;
                     ctxDevices.MenuItems[1].Visible = false;
                     // Index 2 is delete all, which mnuCtxDeleteAll_Click sends to the report
-                    // manager when the selected node is Reports.
+                    // manager when the clicked node is Reports.
                     ctxDevices.MenuItems[2].Visible = true;
                     ctxDevices.MenuItems[3].Visible = false;
                     ctxDevices.MenuItems[4].Visible = false;
@@ -2382,7 +2382,7 @@ namespace Telvizo.DalteTro.Console
                     // The report manager is created only once. The flag is static and is shared
                     // with handleReports, so rm is never null for the Delete All and
                     // TemplateCollectionChanged handlers after the first right click on Reports.
-                    if (isReportNodeInitialized == false)
+                    if (isReportNodeInitialized == false || rm == null || rm.IsDisposed)
                     {
                         rm = new frmReportManagerForm(TemplateCollection);
                         isReportNodeInitialized = true;
@@ -2507,7 +2507,7 @@ namespace Telvizo.DalteTro.Console
         {
             // On the Reports node, delete all goes to the report manager instead of the device
             // list.
-            if (tvwMWC.SelectedNode.Text == "Reports")
+            if (tvwMWC.Tag != null && ((TreeNode)tvwMWC.Tag).Text == "Reports")
             {
                 rm.deleteAll();
                 return;
