@@ -213,7 +213,15 @@ namespace Telvizo.DalteTro.Console
 		{
 			// The link text is also the mail address, so editing the label changes where mail
 			// goes.
-			System.Diagnostics.Process.Start("mailto:" + this.lnkReport.Text);
+			try
+			{
+				System.Diagnostics.Process.Start("mailto:" + this.lnkReport.Text);
+			}
+			catch(System.Exception)
+			{
+				MessageBox.Show("Error opening the link",
+					"Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
+			}
 		}
 
 		private void lnkTelvizo_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
