@@ -416,9 +416,9 @@ namespace Telvizo.DalteTro.Console
 			// Typed input can be odd, so it is bumped up to the next even value: 33 becomes 34 and
 			// 10239 becomes 10240, still within the maximum. The assignment raises ValueChanged
 			// again, which finds an even value and stops.
-			if (int.Parse(this.nmBufferSize.Value.ToString())%2 != 0)
+			if (this.nmBufferSize.Value % 2 != 0)
 			{
-				this.nmBufferSize.Value = int.Parse(this.nmBufferSize.Value.ToString()) + 1;
+				this.nmBufferSize.Value = Math.Ceiling(this.nmBufferSize.Value / 2) * 2;
 			}
 		}
 
