@@ -178,6 +178,7 @@ namespace Telvizo.DalteTro.Console
 		/// </summary>
 		/// <param name="t">The Parent of the saved report or plaint report.</param>
 		private bool modified;
+		private bool saveCompleted;
 		private StatusBar statusBar;
 		private void initialize(CReportsTemplate t)
 		{
@@ -953,10 +954,11 @@ namespace Telvizo.DalteTro.Console
 
 		/// <summary>
 		/// Crystal options come from the plug-in defaults only when GenerateReportType is 1. The
-		/// export list is filled only on that path.
+		/// export list is filled on every path.
 		/// </summary>
 		private void loadGeneralSettings()
 		{
+			FillCrystalReportTypes();
 			// Disabled first. Setting chExportIntoFile below re-enables the export fields through
 			// its CheckedChanged handler.
 			enableExportInfoFileFields(false);
@@ -1552,6 +1554,7 @@ namespace Telvizo.DalteTro.Console
 				// Runs for new and existing reports alike, but for a new report only after a
 				// successful save.
 				SaveDataSources();
+				saveCompleted = true;
 
 				
 				if (!saveIsOk) 
@@ -1599,8 +1602,10 @@ namespace Telvizo.DalteTro.Console
 
 		private void On_Save(object sender, System.EventArgs e)
 		{
+			saveCompleted = false;
 			save();
-			Modified = false;
+			if (saveCompleted)
+				Modified = false;
 	
 		}
 
