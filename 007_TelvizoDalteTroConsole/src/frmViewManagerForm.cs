@@ -645,7 +645,15 @@ namespace Telvizo.DalteTro.Console
 					// gets no number, so numbering runs 1..n over the listed views only.
 					if(! file.Name.ToLower().Equals("commonset.xml"))
 					{
-						vd.read(file.FullName);
+						try
+						{
+							vd.read(file.FullName);
+						}
+						catch (Exception readEx)
+						{
+							CStaticHelpers.HandleException(readEx, true);
+							continue;
+						}
 
 						item = new ListViewItem();
 						item.Text = i.ToString();
