@@ -377,7 +377,8 @@ namespace Telvizo.DalteTro.Console.Parser
             {
                 // Closes the reader a second time after the close in the try block, so Close must
                 // handle repeated calls.
-                rdr.Close();
+                if (rdr != null)
+                    rdr.Close();
             }
             
 
