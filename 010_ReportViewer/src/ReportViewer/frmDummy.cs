@@ -61,9 +61,9 @@ namespace ReportViewer
             }
             catch (Exception ex)
             {
-                // A non-null inner exception is cast to COMException. Two specific codes get a
+                // An inner exception that is a COMException is examined. Two specific codes get a
                 // message naming the report file, and any other code gets a generic message.
-                if (ex.InnerException != null)
+                if (ex.InnerException is System.Runtime.InteropServices.COMException)
                 {
                     System.Runtime.InteropServices.COMException exInner = (System.Runtime.InteropServices.COMException)ex.InnerException;
                     if (exInner.ErrorCode == -2147483123)
