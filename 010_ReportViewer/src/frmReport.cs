@@ -170,8 +170,14 @@ public class frmReport : System.Windows.Forms.Form
             Application.DoEvents();
             Thread t = CreateProgressBarThread();
             StartProgressBar(t);
-            myCrystalViewer.ReportSource = myRep;
-            EndProgressBar(t);
+            try
+            {
+                myCrystalViewer.ReportSource = myRep;
+            }
+            finally
+            {
+                EndProgressBar(t);
+            }
         }
         catch (System.Exception ex)
         {
