@@ -188,7 +188,7 @@ namespace SummaryBySeverityLevel
 			// For each key in the first list
 			foreach(Data key in al)
 			{
-				szRet = szRet + "<TD nospan align=\"center\">";
+				szRet = szRet + "<TD nospan align=\"center\" colspan=\"" + slData.Count + "\">";
 				szKey = getLabel(key.Key);
 				szRet = szRet + "<B>" + szKey + "</B>";
 				szRet = szRet + "</TD>";
