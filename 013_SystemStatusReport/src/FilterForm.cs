@@ -383,8 +383,8 @@ using System.Windows.Forms ;
 		private void cmdSet_Click(object sender, System.EventArgs e)
 		{
 			// The maximum of 10000000 keeps both values within int range.
-			report.Top = int.Parse( nudTopRecords.Value.ToString() ) ;
-			report.DetailLimit = int.Parse( nudLimitRecords.Value.ToString() ) ;
+			report.Top = decimal.ToInt32( nudTopRecords.Value ) ;
+			report.DetailLimit = decimal.ToInt32( nudLimitRecords.Value ) ;
 			report.AnalyzePropertiesTable = chkAnalyzePropertiesTable.Checked ;
 			report.RemoveESEEvents = cboRemoveESE.Checked ;
 			report.RemoveId10 = cboRemove10.Checked ;
