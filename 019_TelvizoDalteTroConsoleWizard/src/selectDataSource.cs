@@ -89,9 +89,10 @@ namespace Telvizo.DalteTro.Console.Wizard
 
 		private void selectDataSource_ValidateStep(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// The load result is ignored and the step is never cancelled, so the wizard moves on
-			// even if the name did not load.
-			SetSelectedDataSource();
+			// The step is cancelled when a listed name did not load, so the wizard stays on this
+			// step. With no data source at all it moves on to the finish step.
+			if(!SetSelectedDataSource() && !checkEmptyDataSourceSelection())
+				e.Cancel = true;
 		}
 
 		private void selectDataSource_ShowStep(object sender, Console.Wizard.ShowStepEventArgs e)
