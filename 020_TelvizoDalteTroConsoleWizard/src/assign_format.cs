@@ -262,6 +262,10 @@ namespace Telvizo.DalteTro.Console.Wizard {
 				// Moves each object already linked to the key from available to used. If the name
 				// is missing from dt, _found_row is null.
 				DataRow _found_row = dt.Rows.Find(DBO.GetString(0));
+				if(_found_row == null)
+				{
+					continue;
+				}
 				dtUsedSemObjs.ImportRow(_found_row);
 				dt.Rows.Remove(_found_row);
 			}
