@@ -174,13 +174,13 @@ namespace Telvizo.DalteTro.Console.Wizard {
 			progressBar.PerformStep();
 			lblPreparing.Text = "preparing key options ...";
 			//delete all actually key options (if any)
-			DeleteKeyOpertionsFromConfig(wizardParserFormat.KeyName);
+			bool bKeyDeleted = DeleteKeyOpertionsFromConfig(wizardParserFormat.KeyName);
 			progressBar.PerformStep();
 			
 			lblPreparing.Text = "save key options ...";
 			szPrepareReport += "Save key information - ";		
 			//insert all new options
-			if(SaveKeyOperations())
+			if(bKeyDeleted && SaveKeyOperations())
 				szPrepareReport += "OK\r\n";
 			else szPrepareReport += "FAILED\r\n";
 			
@@ -188,13 +188,13 @@ namespace Telvizo.DalteTro.Console.Wizard {
 			//delete all actual templates (if any)
 			lblPreparing.Text = "preparing template options ...";
 			// Templates are deleted and rewritten the same way as the key operations.
-			DeleteTemplateFromConfig(wizardParserFormat.KeyName);
+			bool bTemplatesDeleted = DeleteTemplateFromConfig(wizardParserFormat.KeyName);
 			progressBar.PerformStep();
 			
 			lblPreparing.Text = "save template options ...";
 			szPrepareReport += "Save template information - ";		
 			//insert all new options
-			if(SaveTemplates())
+			if(bTemplatesDeleted && SaveTemplates())
 				szPrepareReport += "OK\r\n";
 			else szPrepareReport += "FAILED\r\n";
 			
@@ -204,13 +204,13 @@ namespace Telvizo.DalteTro.Console.Wizard {
 			lblPreparing.Text = "prepare object associations ...";
 			// The object links are also replaced: delete all for the key, then insert the current
 			// selection.
-			DeleteSemObjLibHasKey(wizardParserFormat.KeyName);
+			bool bAssociationsDeleted = DeleteSemObjLibHasKey(wizardParserFormat.KeyName);
 			progressBar.PerformStep();
 			
 			lblPreparing.Text = "save object associations ...";
 			szPrepareReport += "Save semantic object association - ";
 			//insert all new options
-			if(SaveSemObjAssociation(wizardParserFormat.KeyName))
+			if(bAssociationsDeleted && SaveSemObjAssociation(wizardParserFormat.KeyName))
 				szPrepareReport += "OK\r\n";
 			else szPrepareReport += "FAILED\r\n";
 			
@@ -286,10 +286,11 @@ namespace Telvizo.DalteTro.Console.Wizard {
 				DBO.CommandText = szQuery;
 				DBO.executeNonSelectQuery();
 			}
-			catch
+			catch (Exception ex)
 			{
-				// Rethrown to the caller, so bRet is never false.
-				throw;
+				// The error goes to the report and false tells the caller that the delete failed.
+				szPrepareReport += ex.ToString() + "\r\n";
+				bRet = false;
 			}
 			return bRet;
 		}
@@ -349,9 +350,10 @@ namespace Telvizo.DalteTro.Console.Wizard {
 				DBO.CommandText = szQuery;
 				DBO.executeNonSelectQuery();
 			}
-			catch
+			catch (Exception ex)
 			{
-				throw;
+				szPrepareReport += ex.ToString() + "\r\n";
+				bRet = false;
 			}
 			return bRet;
 		}
@@ -414,10 +416,11 @@ namespace Telvizo.DalteTro.Console.Wizard {
 				DBO.CommandText = szQuery;
 				DBO.executeNonSelectQuery();
 			}
-			catch
+			catch (Exception ex)
 			{
-				// Rethrown to the caller, as in the other delete methods.
-				throw;
+				// Reported and returned as false, as in the other delete methods.
+				szPrepareReport += ex.ToString() + "\r\n";
+				bRet = false;
 			}
 			return bRet;
 			
