@@ -95,6 +95,7 @@ namespace Telvizo.DalteTro.Console
 			}
 			catch(Exception ex)
 			{
+				cn.Close();
 				throw ex;
 			}
 			// The connection stays open for the returned reader; the caller must close the reader
