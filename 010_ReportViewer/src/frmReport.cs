@@ -226,9 +226,12 @@ public class frmReport : System.Windows.Forms.Form
         bool bEnd = false;
         while (!bEnd)
         {
-            PBStatus.Value = PBStatus.Value + 1;
-            if ((PBStatus.Value / (PBStatus.Maximum / 100)) > 95)
-                PBStatus.Maximum = PBStatus.Maximum + ((PBStatus.Maximum / 100)*50);
+            this.BeginInvoke((MethodInvoker)delegate
+            {
+                PBStatus.Value = PBStatus.Value + 1;
+                if ((PBStatus.Value / (PBStatus.Maximum / 100)) > 95)
+                    PBStatus.Maximum = PBStatus.Maximum + ((PBStatus.Maximum / 100)*50);
+            });
             Thread.Sleep(100);
         }
     }
