@@ -117,7 +117,7 @@ public class Graph
 		// Labels come only from the first series, one cell per position.
 		foreach(Data d in temp)
 		{
-			szHTML+="<TD nospan align=\"center\">";
+			szHTML+="<TD nospan align=\"center\" colspan=\""+slData.Count+"\">";
 			szData = d.Key.ToString();
 			szHTML+="<B>"+szData+"</B>";
 			szHTML+="</TD>";
