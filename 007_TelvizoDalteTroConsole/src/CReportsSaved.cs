@@ -687,10 +687,8 @@ namespace Telvizo.DalteTro.Console
 				if(isNew)
 				{
 					cmd.Parameters.Clear();
-					// The new id is taken as the largest id in the table. This holds only if no
-					// other insert happens between the two statements.
-					cmd.CommandText = "SELECT MAX(ID) FROM SavedReports";
-					this.id =(int) cmd.ExecuteScalar();
+					cmd.CommandText = "SELECT @@IDENTITY";
+					this.id = Convert.ToInt32(cmd.ExecuteScalar());
 
 					// create new report properties entry
 					this.LoadReportProperties();
