@@ -236,10 +236,8 @@ namespace Telvizo.DalteTro.Console
 					cmd.Connection = this.cn;
 					cmd.ExecuteNonQuery();				
 					cmd.Parameters.Clear();
-					// MAX(RTID) is taken right after the insert, so it can belong to another row
-					// if others insert in between.
-					cmd.CommandText = "SELECT MAX(RTID) FROM SavedTemplates";
-					id = (int)cmd.ExecuteScalar();
+					cmd.CommandText = "SELECT @@IDENTITY";
+					id = Convert.ToInt32(cmd.ExecuteScalar());
 					return true;
 				} 
 				else 
