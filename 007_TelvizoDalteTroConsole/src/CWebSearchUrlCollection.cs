@@ -50,8 +50,7 @@ namespace Telvizo.DalteTro.Console
 		/// </summary>
 		public void add(CWebSearchUrl u)
 		{
-			execute("INSERT INTO WebSearch (Url, Title, Description) VALUES (?, ?, ?)", u);
-			u.ID = Convert.ToInt32(execute("SELECT MAX(ID) FROM WebSearch", null));
+			u.ID = Convert.ToInt32(execute("INSERT INTO WebSearch (Url, Title, Description) VALUES (?, ?, ?)", u, "SELECT @@IDENTITY"));
 			this.Add(u.ID, u);
 		}
 
@@ -69,9 +68,9 @@ namespace Telvizo.DalteTro.Console
 
 		/// <summary>
 		/// Runs one statement, with the URL's values as its parameters when u is given, and
-		/// returns its first value.
+		/// returns its first value, or that of the query then, run on the same connection.
 		/// </summary>
-		private object execute(string sql, CWebSearchUrl u)
+		private object execute(string sql, CWebSearchUrl u, string then = null)
 		{
 			OdbcConnection cn = new OdbcConnection(ConnectionString);
 			try
@@ -84,7 +83,10 @@ namespace Telvizo.DalteTro.Console
 					myCmd.Parameters.AddWithValue("Title", u.Title);
 					myCmd.Parameters.AddWithValue("Description", u.Description);
 				}
-				return myCmd.ExecuteScalar();
+				object result = myCmd.ExecuteScalar();
+				if (then != null)
+					result = new OdbcCommand(then, cn).ExecuteScalar();
+				return result;
 			}
 			catch (Exception e)
 			{
