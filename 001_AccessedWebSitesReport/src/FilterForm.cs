@@ -195,7 +195,7 @@ namespace AccessedWebSitesReport
 		private void cmdSet_Click(object sender, System.EventArgs e)
 		{
 			report.ResolveHostNames = chkResolveNames.Checked;
-			report.TopRecords = int.Parse( nudTopRecords.Value.ToString() );
+			report.TopRecords = decimal.ToInt32( nudTopRecords.Value );
 		}
 
 		private void FilterForm_Load(object sender, System.EventArgs e)
