@@ -402,7 +402,7 @@ namespace SummaryBySeverityLevel
 			report.Notification = chkNotification.Checked;
 			report.Warning = chkWarning.Checked;
 			// A value of 0 means every record per severity level, as label2 tells the user.
-			report.RecordCount = long.Parse(nudRecords.Value.ToString());
+			report.RecordCount = decimal.ToInt64(nudRecords.Value);
 			report.SortAscending = chkSortAscending.Checked;
 			report.RemoveIPs = chkRemoveIPs.Checked;
 			report.RemoveURL = chkRemoveURLs.Checked;
