@@ -1672,7 +1672,7 @@ namespace Telvizo.DalteTro.Console
 						obj = "Dll";
 						jmSettings.Add(key, obj);
 						key = baseStr+"-utcOffset";
-						obj = this.nudUTCOffset.Value.ToString();
+						obj = decimal.ToInt32(this.nudUTCOffset.Value).ToString();
 						jmSettings.Add(key, obj);
 						if(report != null)
 						{
@@ -2325,7 +2325,7 @@ namespace Telvizo.DalteTro.Console
 				// The interval is global and written to the registry, not per profile. Opening
 				// HKLM for writing needs rights to that hive, and any failure here stops before
 				// the database write.
-				CMWGlobals.JMInterval = int.Parse(this.nudInterval.Value.ToString());
+				CMWGlobals.JMInterval = decimal.ToInt32(this.nudInterval.Value);
 				string szRegKey = CStaticHelpers.szRegKey;
 				RegistryKey rKey = Registry.LocalMachine.OpenSubKey(szRegKey,true); 
 				if(rKey == null)
