@@ -715,11 +715,11 @@ namespace Telvizo.DalteTro.Console
 		{
 			try
 			{
-				// Throws if tz or usr is unset, or if the user's time zone is not in the
-				// collection; an index of -1 makes GetByIndex fail.
+				// Throws if tz or usr is unset. A time zone no longer in the collection gives
+				// offset 0.
 				int index = tz.IndexOfKey(usr.TimeZone);
-				CTimeZone cTz = (CTimeZone)tz.GetByIndex(index);
-				int offset = cTz.UTCOffset;
+				CTimeZone cTz = index >= 0 ? (CTimeZone)tz.GetByIndex(index) : null;
+				int offset = cTz != null ? cTz.UTCOffset : 0;
 				// UTCOffset is in minutes; with an offset of 60, 12:00 UTC becomes 13:00.
 				dt = dt.AddMinutes(offset);
 				return dt;
@@ -736,8 +736,8 @@ namespace Telvizo.DalteTro.Console
 			try
 			{
 				int index = tz.IndexOfKey(usr.TimeZone);
-				CTimeZone cTz = (CTimeZone)tz.GetByIndex(index);
-				int offset = cTz.UTCOffset;
+				CTimeZone cTz = index >= 0 ? (CTimeZone)tz.GetByIndex(index) : null;
+				int offset = cTz != null ? cTz.UTCOffset : 0;
 				// This subtracts the same offset UTCToLocalTime adds, so the two conversions are
 				// exact inverses.
 				dt = dt.AddMinutes(- offset);
