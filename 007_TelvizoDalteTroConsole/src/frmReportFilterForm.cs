@@ -1318,8 +1318,8 @@ namespace Telvizo.DalteTro.Console
 				// Start TimeZone Support
 				int index = CMWGlobals.TimeZones.IndexOfKey(CMWGlobals.CurrentUser.TimeZone);
 
-				CTimeZone currTZ =(CTimeZone) CMWGlobals.TimeZones.GetByIndex(index);
-				int utcoffset = currTZ.UTCOffset;
+				CTimeZone currTZ = index >= 0 ? (CTimeZone) CMWGlobals.TimeZones.GetByIndex(index) : null;
+				int utcoffset = currTZ != null ? currTZ.UTCOffset : 0;
 				prop = type.GetProperty("UTCOffSet");
 				prop.SetValue(obj, utcoffset,null);
 				// End TimeZone Support
