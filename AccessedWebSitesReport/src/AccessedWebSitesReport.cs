@@ -137,7 +137,7 @@ namespace AccessedWebSitesReport {
 
             // A value of 1 selects the Crystal Reports branch in startAlgo, and 0 selects the HTML
             // branch.
-            base.GenerateReportType = 1;
+            base.GenerateReportType = GenerationTypes.CrystalReport;
             base.DisableLegacyHTMLOption = true;
             base.RequiredSemObj = new string[]{"Websites"};
         }
@@ -199,14 +199,14 @@ namespace AccessedWebSitesReport {
                 string exportFileName = "";
                 
                 base.IncrementWaitStatus("Creating Report");
-                if(base.GenerateReportType == 0) {
+                if(base.GenerateReportType == GenerationTypes.HTML_Report) {
                     exportFileName = this.generateReport();
 
                     base.HideWaitHelper();
                 } else {
                 
                     // CRYSTAL REPORTS
-                    if(base.GenerateReportType == 1) {
+                    if(base.GenerateReportType == GenerationTypes.CrystalReport) {
                         base.GenerateReportFileName("AccessedWebSitesReport");
 
                         ReportDocument crystalReport = new ReportDocument();

@@ -336,8 +336,8 @@ public partial class LogOnLogOff : ReportsBaseClass, IReportInterface
 	public LogOnLogOff():base()
 	{
 		myDataSet=null;
-// 3 is SORT_BY_MACHINE_DATE_AND_TIME. Defaults are log ons only, ascending, by machine.
-sortField=3;
+// Defaults are log ons only, ascending, by machine.
+sortField=SORT_BY_MACHINE_DATE_AND_TIME;
 		logOnLogOffValue=LOG_ONS_ONLY;
 		sortOrder=ASC;
 
@@ -355,7 +355,7 @@ sortField=3;
 		this.ExportIntoFile=false;
 		this.open=false;
 		// 1 selects the Crystal branch in startAlgo, and 0 the HTML branch.
-		this.GenerateReportType=1;
+		this.GenerateReportType=GenerationTypes.CrystalReport;
 		string[] semObj=new string[1];
 		semObj[0]="WindowsEvents-General";
 		this.RequiredSemObj=semObj;
@@ -377,12 +377,12 @@ sortField=3;
 			IncrementWaitStatus("Generating Report");
 			IncrementWaitStatus("Creating Report");	
 			string fileName="";			
-			if(this.GenerateReportType==0)
+			if(this.GenerateReportType==GenerationTypes.HTML_Report)
 			{
 				fileName=generateReport();
 				HideWaitHelper();
 			}
-			else if(this.GenerateReportType==1)
+			else if(this.GenerateReportType==GenerationTypes.CrystalReport)
 			{
 				// Generate file name
 				base.GenerateReportFileName("LogOnLogOffReport");

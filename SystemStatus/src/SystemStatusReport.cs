@@ -172,7 +172,7 @@ using System.Drawing;
 			this.OpenInReportViewer = true;
 			this.ExportIntoFile = false;
 			this.open = false;
-			this.GenerateReportType = 1;
+			this.GenerateReportType = GenerationTypes.CrystalReport;
 			String [] requiredReqSemObjList2= {"WindowsEvents-General"};
 			this.RequiredSemObj = requiredReqSemObjList2;	
 			
@@ -215,11 +215,11 @@ using System.Drawing;
 
 				IncrementWaitStatus("Generating Report");
 				string myReportPath = "";
-				if(GenerateReportType == 0)
+				if(GenerateReportType == GenerationTypes.HTML_Report)
 				{
 					myReportPath = this.generateReport(noRecords);
 				}
-				else if(GenerateReportType == 1)
+				else if(GenerateReportType == GenerationTypes.CrystalReport)
 				{
 					IncrementWaitStatus("Creating Report");
 					this.GenerateReportFileName("SystemStatus");

@@ -60,7 +60,7 @@ public partial class TrafficByPort : BaseClassForReports.ReportsBaseClass
 		this.open = false;
 
 		// 1 selects the Crystal Reports branch in startAlgo; 0 selects the HTML branch.
-		this.GenerateReportType=1;
+		this.GenerateReportType=GenerationTypes.CrystalReport;
 		String[] semObj = new String[1];
 		semObj [0] = "Traffic";
 		this.RequiredSemObj = semObj;
@@ -89,12 +89,12 @@ public partial class TrafficByPort : BaseClassForReports.ReportsBaseClass
 			// Stays empty unless a file is produced; that value is still stored in savePathForJM.
 			string filePath="";
 		
-			if(this.GenerateReportType == 0)
+			if(this.GenerateReportType == GenerationTypes.HTML_Report)
 			{
 				filePath = generateReport();
 				HideWaitHelper();
 			}
-			else if(this.GenerateReportType == 1)
+			else if(this.GenerateReportType == GenerationTypes.CrystalReport)
 			{
 				GenerateReportFileName("TrafficByPort");
 		

@@ -72,7 +72,7 @@ namespace UserActivities
 			ExportIntoFile = false;
 			
 			open = false;
-			GenerateReportType = 1;	// Default on ....
+			GenerateReportType = GenerationTypes.CrystalReport;	// Default on ....
 			DisableLegacyHTMLOption = true;
 			RequiredSemObj = new string[] { "WindowsEvents-General" }; 
 		}
@@ -98,7 +98,7 @@ namespace UserActivities
 				string exportFile = "";
 				// Only report type 1 builds a Crystal document; any other value skips straight to
 				// the open check with an empty export file name.
-				if (GenerateReportType == 1)
+				if (GenerateReportType == GenerationTypes.CrystalReport)
 				{
 					GenerateReportFileName("UserActivitiesReport");
 					ReportDocument myReportDoc = new ReportDocument();

@@ -81,7 +81,7 @@ namespace VPNSuccessfulSessions
 
 			//0 : HTML report
 			//1 : Crystal Reports
-			GenerateReportType = 1;
+			GenerateReportType = GenerationTypes.CrystalReport;
 
 			// The report needs this semantic object to be present.
 			string[] requiredSemObj = {"VPN-User-Activity"};
@@ -110,12 +110,12 @@ namespace VPNSuccessfulSessions
 
 				string r = "";
 
-				if(GenerateReportType == 0)
+				if(GenerateReportType == GenerationTypes.HTML_Report)
 				{
 					r = generateReport();
 					HideWaitHelper();
 				}
-				else  if(GenerateReportType == 1)
+				else  if(GenerateReportType == GenerationTypes.CrystalReport)
 				{
 					// create crystal report
 					GenerateReportFileName("VPNSuccessfulSessions");

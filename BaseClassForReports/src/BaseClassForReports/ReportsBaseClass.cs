@@ -607,7 +607,7 @@ namespace BaseClassForReports
 		/// 1 - yes, only CR
 		/// 2 - user may select
 		/// </summary>
-		protected int  bGenerateReportType = 0;
+		protected int  bGenerateReportType = GenerationTypes.HTML_Report;
 		/// <summary>
 		/// Determines if the report supports Crystal Reports
 		/// </summary>

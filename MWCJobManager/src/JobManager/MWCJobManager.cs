@@ -90,7 +90,7 @@ namespace Telvizo.DalteTro.JobManager
                 rk = Registry.LocalMachine.OpenSubKey(key, false);
                 if (rk == null)
                 {
-                    timer1.Interval = 60000; // one minute, hard coded but if the key doesnt exist, it means that the user
+                    timer1.Interval = milisecInMin; // one minute, hard coded but if the key doesnt exist, it means that the user
                     // never opened the MWConsole, so let's just make sure that it doesnt crash
                     // BTW: its in milliseconds, not in minutes.
                 }
