@@ -1050,7 +1050,7 @@ namespace Telvizo.DalteTro.Console
 
 		private void CreateArrayListFromTree(CFilterCondition rootCondition)
 		{
-			CFilterCondition cond =(CFilterCondition)rootCondition;
+			CFilterCondition cond = rootCondition;
 			this.myFilterList.Add(cond);
 			if(!cond.IsLeaf && cond.NodesList!=null)
 			{
@@ -1097,7 +1097,7 @@ namespace Telvizo.DalteTro.Console
 
 		private void InsertInTree(CFilterCondition cond,bool isOldReport)
 		{
-			CFilterCondition tempCond=(CFilterCondition)cond;
+			CFilterCondition tempCond=cond;
 			
 
 			// The first condition of a new-format report starts the tree and is kept in condition;
@@ -1159,7 +1159,7 @@ namespace Telvizo.DalteTro.Console
 		/// </summary>
 		private void FindNodezParent(string parentPath,CFilterCondition currentBranch)
 		{
-			CFilterCondition cond=(CFilterCondition)currentBranch;
+			CFilterCondition cond=currentBranch;
 			if(cond.IsLeaf)
 			{
 				return;
@@ -1170,7 +1170,7 @@ namespace Telvizo.DalteTro.Console
 					return;
 			}
 			// Non-leaf nodes are assumed to have a NodesList here; a null list throws.
-			int nodescount=((CFilterCondition)cond).NodesList.Count;
+			int nodescount=cond.NodesList.Count;
 			for(int i=0;i<nodescount;i++)
 			{
 				FindNodezParent(parentPath,(CFilterCondition)cond.NodesList[i]);

@@ -960,7 +960,7 @@ namespace Telvizo.DalteTro.Console
 
 			string template;
 			try {
-				template = (string)readTemplate();
+				template = readTemplate();
 			} catch(System.Exception ex) {
 				CStaticHelpers.HandleException(ex, true);
 				return false;

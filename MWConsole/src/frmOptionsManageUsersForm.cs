@@ -510,7 +510,7 @@ namespace Telvizo.DalteTro.Console
 					txtLgn.Enabled = false;
 					txtPass.Text = u.Password;
 					txtRePass.Text = "";
-					DateTime ldt = (DateTime)u.LastLogon;
+					DateTime ldt = u.LastLogon;
 					txtLstLgn.Text = ldt.ToString();
 					if (u.UserType == (int)CUser.UserTypes.User)
 						cboUsrTyp.SelectedIndex = 0;

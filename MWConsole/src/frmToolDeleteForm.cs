@@ -27,7 +27,7 @@ namespace Telvizo.DalteTro.Console
 		private System.Windows.Forms.ToolTip toolTip1;
 		private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog1;
 		private bool backupForm=false;
-		public int nDaysToDelete = (int)60;
+		public int nDaysToDelete = 60;
 		public string szBasisIdleAutoDelete="ReceivedAt";
 		public bool bUnAttendend=false;
 		private System.Windows.Forms.HelpProvider helpProvider1;

@@ -548,7 +548,7 @@ namespace Telvizo.DalteTro.Console
 				System.Diagnostics.Debug.Assert(tvw != null, "Null TreeView reference.");
 				// This runs after FillView. foundNode is checked only by Debug.Assert, which is
 				// compiled out of release builds.
-				GetNode(tvw.TopNode.Nodes[0] as TreeNode, "Events View");
+				GetNode(tvw.TopNode.Nodes[0], "Events View");
 				System.Diagnostics.Debug.Assert(foundNode != null,"foundNode null!!!");
 				tvw.ExpandAll();
 				this.statusBar.Panels[1].Text = CMWGlobals.GetMsg("status_frmFilter_ready");
@@ -1140,7 +1140,7 @@ namespace Telvizo.DalteTro.Console
 				}
 				if(root.Nodes.Count!=0)
 				{
-					GetNode(root.Nodes[0] as TreeNode, nodeLabel);
+					GetNode(root.Nodes[0], nodeLabel);
 					if(this.foundNode != null) 
 					{
 						break;

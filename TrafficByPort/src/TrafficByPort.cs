@@ -263,7 +263,7 @@ public partial class TrafficByPort : BaseClassForReports.ReportsBaseClass
 			inboundReportData.Sort();
 			outboundReportData.Sort();
 			SortedList sl = new SortedList();			
-			sl["InboundPorts"] =(Object) inboundReportData;			
+			sl["InboundPorts"] = inboundReportData;			
 			g.Data = sl;
 			g.TableWidth = "900";			
 			g.ImagePath = this.imageLocation;		
@@ -272,7 +272,7 @@ public partial class TrafficByPort : BaseClassForReports.ReportsBaseClass
 			this.generateHTML(ref reportBody, inboundReportData, "Inbound");				
 			reportBody += "<BR><HR><BR>";
 			SortedList sl1 = new SortedList();			
-			sl1["OutboundPorts"] =(Object) outboundReportData;			
+			sl1["OutboundPorts"] = outboundReportData;			
 			g.Data = sl1;
 			g.TableWidth = "900";			
 			g.ImagePath = this.imageLocation;		

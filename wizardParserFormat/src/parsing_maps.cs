@@ -468,7 +468,7 @@ namespace Telvizo.DalteTro.Console.Wizard
 		{
 			bool foundRestOfMessage = false;
 			int typeColumnPosition = this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Type", this.lvRules));
-			OperationTypes iType = CStaticHelpers.GetParserOperationTypeByName((this.lvRules.Items[(this.lvRules.Items.Count-1)] as ListViewItem).SubItems[typeColumnPosition].Text);
+			OperationTypes iType = CStaticHelpers.GetParserOperationTypeByName(this.lvRules.Items[(this.lvRules.Items.Count-1)].SubItems[typeColumnPosition].Text);
 
 			if ((int) iType ==  (int) OperationTypes.Rest_of_Message)
 			{
@@ -539,19 +539,19 @@ namespace Telvizo.DalteTro.Console.Wizard
 
 			// Setting these controls fires their change handlers, which write the same texts back
 			// into the selected row and rebuild the preview.
-			this.cbSyntax.Text = (this.lvRules.SelectedItems[0] as ListViewItem).SubItems[this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Type", this.lvRules))].Text;
-			this.cbProperty.Text = (this.lvRules.SelectedItems[0] as ListViewItem).SubItems[this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Property", this.lvRules))].Text;
-			this.txtValue.Text = (this.lvRules.SelectedItems[0] as ListViewItem).SubItems[this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Value", this.lvRules))].Text;
+			this.cbSyntax.Text = this.lvRules.SelectedItems[0].SubItems[this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Type", this.lvRules))].Text;
+			this.cbProperty.Text = this.lvRules.SelectedItems[0].SubItems[this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Property", this.lvRules))].Text;
+			this.txtValue.Text = this.lvRules.SelectedItems[0].SubItems[this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Value", this.lvRules))].Text;
 			
 			if (this.cbPropertyOut.Visible) {
-				this.cbPropertyOut.Text = (this.lvRules.SelectedItems[0] as ListViewItem).SubItems[this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Property Out", this.lvRules))].Text;
+				this.cbPropertyOut.Text = this.lvRules.SelectedItems[0].SubItems[this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Property Out", this.lvRules))].Text;
 			}
 
 			if(this.chkOptional.Visible)
 			{
 				// An empty Optional cell means unchecked, and any other text means checked. This
 				// matches GetOptionalAsString and chkOptional_CheckedChanged.
-				if((this.lvRules.SelectedItems[0] as ListViewItem).SubItems[this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Optional", this.lvRules))].Text.Equals(""))
+				if(this.lvRules.SelectedItems[0].SubItems[this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Optional", this.lvRules))].Text.Equals(""))
 					this.chkOptional.Checked = false;
 				else
 					this.chkOptional.Checked = true;
