@@ -1,10 +1,12 @@
 using System;
+
 namespace Telvizo.DalteTro.Console
 {
 	/// <summary>
-	/// Represents the method that will handle a SaveView event.
+	/// Represents the method that will handle an event without additional
+	/// values.
 	/// </summary>
-	public delegate void SaveViewEventHandler(
+	public delegate void EventHandler(
 		object sender,
-		EventArgs e, CViewDetails view, bool isNew);
+		EventArgs e);
 }
