@@ -717,9 +717,7 @@ namespace Telvizo.DalteTro.Console
 			{
 				// Throws if tz or usr is unset. A time zone no longer in the collection gives
 				// offset 0.
-				int index = tz.IndexOfKey(usr.TimeZone);
-				CTimeZone cTz = index >= 0 ? (CTimeZone)tz.GetByIndex(index) : null;
-				int offset = cTz != null ? cTz.UTCOffset : 0;
+				int offset = tz.UTCOffsetOf(usr.TimeZone);
 				// UTCOffset is in minutes; with an offset of 60, 12:00 UTC becomes 13:00.
 				dt = dt.AddMinutes(offset);
 				return dt;
@@ -735,9 +733,7 @@ namespace Telvizo.DalteTro.Console
 		{
 			try
 			{
-				int index = tz.IndexOfKey(usr.TimeZone);
-				CTimeZone cTz = index >= 0 ? (CTimeZone)tz.GetByIndex(index) : null;
-				int offset = cTz != null ? cTz.UTCOffset : 0;
+				int offset = tz.UTCOffsetOf(usr.TimeZone);
 				// This subtracts the same offset UTCToLocalTime adds, so the two conversions are
 				// exact inverses.
 				dt = dt.AddMinutes(- offset);

@@ -303,6 +303,16 @@ namespace Telvizo.DalteTro.Console
 			}
 		}
 		
+		/// <summary>
+		/// The UTC offset of the time zone with this ID; 0 when it is not in the collection (for
+		/// example a user's home time zone that was deleted).
+		/// </summary>
+		public int UTCOffsetOf(int tzid)
+		{
+			CTimeZone tz = (CTimeZone)this[tzid];
+			return tz != null ? tz.UTCOffset : 0;
+		}
+
 		public ArrayList enumerateTimeZone()
 		{
 			ArrayList timeZoneArray = new ArrayList();

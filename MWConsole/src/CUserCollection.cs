@@ -77,9 +77,7 @@ namespace Telvizo.DalteTro.Console
                         dtTmp = DateTime.Now;
                     }
 
-                    int idx = tzc.IndexOfKey(usr.TimeZone);
-                    CTimeZone tz = idx >= 0 ? (CTimeZone)tzc.GetByIndex(idx) : null;
-                    int offset = tz != null ? tz.UTCOffset : 0;
+                    int offset = tzc.UTCOffsetOf(usr.TimeZone);
                     dtTmp = dtTmp.AddMinutes(Convert.ToDouble(offset));
                     usr.LastLogon = dtTmp;
 
@@ -102,9 +100,7 @@ namespace Telvizo.DalteTro.Console
                     // set new lastlogon time
                     DateTime newLastLogon = DateTime.Now;
 
-                    idx = tzc.IndexOfKey(usr.TimeZone);
-                    tz = idx >= 0 ? (CTimeZone)tzc.GetByIndex(idx) : null;
-                    offset = tz != null ? tz.UTCOffset : 0;
+                    offset = tzc.UTCOffsetOf(usr.TimeZone);
                     newLastLogon = newLastLogon.AddMinutes(-offset);
 
                     String sLastLogon = CMWGlobals.ModifyString(newLastLogon);

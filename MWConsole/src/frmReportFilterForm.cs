@@ -1316,10 +1316,7 @@ namespace Telvizo.DalteTro.Console
 				prop.SetValue(obj,mySelectFormula.SqlString,null);
 
 				// Start TimeZone Support
-				int index = CMWGlobals.TimeZones.IndexOfKey(CMWGlobals.CurrentUser.TimeZone);
-
-				CTimeZone currTZ = index >= 0 ? (CTimeZone) CMWGlobals.TimeZones.GetByIndex(index) : null;
-				int utcoffset = currTZ != null ? currTZ.UTCOffset : 0;
+				int utcoffset = CMWGlobals.TimeZones.UTCOffsetOf(CMWGlobals.CurrentUser.TimeZone);
 				prop = type.GetProperty("UTCOffSet");
 				prop.SetValue(obj, utcoffset,null);
 				// End TimeZone Support
