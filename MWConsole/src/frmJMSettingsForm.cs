@@ -1341,9 +1341,6 @@ namespace Telvizo.DalteTro.Console
 					return;
 				}
 				this.listView1.Items[0].Selected = true;
-				// currentProfile is still empty here, so fillFormDetails reads the keys stored
-				// under "Default".
-				fillFormDetails();
 				ListViewItem firstItem = this.listView1.Items[0];
 				this.lblCurrentReportName.Text = "Currently Selected Report = "+firstItem.Text;
 				if(firstItem == null) return;
@@ -1377,8 +1374,7 @@ namespace Telvizo.DalteTro.Console
 
 				this.cboProfiles.SelectedIndex = 0;
 				currentProfile = this.cboProfiles.Text;
-				// The form is filled again from the keys of the selected profile.
-				resetValues();
+				// The form is filled from the keys of the selected profile.
 				fillFormDetails();
 
 				// Handlers are registered last. Otherwise the control changes made during load

@@ -985,8 +985,6 @@ namespace Telvizo.DalteTro.Console
 				else
 					chExportIntoFile.Checked = false;
 
-				FillCrystalReportTypes();
-
 				// set export as field
 				object exportType = this.retrieveObjValue("ExportIntoFileType", null);
 				// With no ExportIntoFileType from the plug-in, PDF is preselected.
