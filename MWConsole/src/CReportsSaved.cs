@@ -609,7 +609,7 @@ namespace Telvizo.DalteTro.Console
 									// Dates use a fixed culture-neutral pattern, for example
 									// 2024-03-05 14:07:09, so DateTime.Parse in load can read them
 									// back.
-									value = ((DateTime)cond.ValueList[j]).ToString("yyyy-MM-dd HH:mm:ss");
+									value = CMWGlobals.LocalTimeToUTC((DateTime)cond.ValueList[j]).ToString("yyyy-MM-dd HH:mm:ss");
 									if (value.StartsWith("{"))
 									{
 										value = value.Replace("{ts","");
@@ -758,7 +758,7 @@ namespace Telvizo.DalteTro.Console
 			
 				// Flat scan: each known element name is matched on its own, and ReadElementString
 				// moves the reader past the element. Several fields can therefore be consumed in
-				// one pass of the loop.
+				// one pass of the loop, as long as the checks follow the order save writes them in.
 				while(reader.Read())
 				{
 					bool isDate=false;
@@ -812,20 +812,6 @@ namespace Telvizo.DalteTro.Console
 							this.logFileFilter=reader.ReadElementString("LogFileFilter");
 						}
 						
-						if(reader.LocalName.Equals("SingleLogFilePath"))
-						{
-							this.singleLogFilePath=reader.ReadElementString("SingleLogFilePath");
-						}
-						
-						if(reader.LocalName.Equals("SQLString"))
-						{
-							this.sqlString=reader.ReadElementString("SQLString");
-						}
-						if(reader.LocalName.Equals("SQLDbString"))
-						{
-							this.sqlDbString=reader.ReadElementString("SQLDbString");
-						}
-
 						//load report type information
 						if(reader.LocalName.Equals("ReportEngineType"))
 						{
@@ -865,6 +851,19 @@ namespace Telvizo.DalteTro.Console
 						{
 							this.OpenCrystalAfterCreation = long.Parse(reader.ReadElementString("OpenCrystalAfterCreation"));
 						}
+						if(reader.LocalName.Equals("SingleLogFilePath"))
+						{
+							this.singleLogFilePath=reader.ReadElementString("SingleLogFilePath");
+						}
+						
+						if(reader.LocalName.Equals("SQLString"))
+						{
+							this.sqlString=reader.ReadElementString("SQLString");
+						}
+						if(reader.LocalName.Equals("SQLDbString"))
+						{
+							this.sqlDbString=reader.ReadElementString("SQLDbString");
+						}
 						//end of load report properties
 
 						if (reader.LocalName.Equals("ColumnName"))
@@ -874,6 +873,8 @@ namespace Telvizo.DalteTro.Console
 							
 							string columnName = reader.ReadElementString("ColumnName");
 							tempFC.ColumnName = columnName;
+							// A column name starting with '!' marks a date condition, as in save.
+							isDate = columnName.StartsWith("!");
 						}
 
 						if (reader.LocalName.Equals("TableName"))
@@ -960,7 +961,9 @@ namespace Telvizo.DalteTro.Console
 							if(tempFC.IsLeaf || isOldReport)
 							{
 								int valCount=-1;
-								reader.Read();
+								// An empty Values element (a leaf without values) has no end tag.
+								if(!reader.IsEmptyElement)
+									reader.Read();
 								// Reads Value0, Value1, ... until the next element name breaks the
 								// sequence. valCount is the expected index, so a gap ends the list
 								// early.
@@ -976,10 +979,10 @@ namespace Telvizo.DalteTro.Console
 									
 									
 									// isDate is reset on every reader step, so it is true here
-									// only when TimeFilter was read in the same pass. Dates are
-									// written as local time and converted from UTC here; an
-									// unparsable date is logged and skipped rather than aborting
-									// the load.
+									// only when ColumnName or TimeFilter was read in the same
+									// pass. Dates are written as UTC and converted to local time
+									// here; an unparsable date is logged and skipped rather than
+									// aborting the load.
 									if (isDate)
 									{
 										try

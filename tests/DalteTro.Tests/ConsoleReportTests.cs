@@ -133,6 +133,40 @@ namespace DalteTro.Tests
 		}
 
 		[Fact]
+		public void AReportIsReadBackWithItsLogFileItsTimeFilterAndItsDates()
+		{
+			RegisterTemplate();
+			CReportsTemplateCollection templates = new CReportsTemplateCollection();
+			templates.loadAll();
+			CMWGlobals.TimeZones = new CTimeZoneCollection(CMWGlobals.ConnectionString);
+			CMWGlobals.TimeZones.getAllTimeZone();
+			CMWGlobals.CurrentUser = new CUser();
+			CMWGlobals.CurrentUser.TimeZone = 3; // CET, 60 minutes from UTC
+			ctlSelectFormula formula = Formula(Template(templates, Dll));
+			AddLeaf(formula, "DeviceReportedTime", 8, "day"); // a time filter: a leaf without values
+			CFilterCondition since = new CFilterCondition(); // a date condition, marked by '!'
+			since.IsLeaf = true;
+			since.ColumnName = "!devicereportedtime";
+			since.OperatorName = ">";
+			since.ValueList.Add(new DateTime(2026, 3, 5, 14, 7, 9));
+			formula.AddCondition(since);
+			CReportsSaved saved = new CReportsSaved(formula.RootCondition, Template(templates, Dll));
+			saved.FilterTitle = "Last day";
+			saved.FilterDescription = "";
+			saved.SingleLogFilePath = "/var/log/fw1.log";
+			saved.save(saved.ParentTemplate.Id, formula.RootCondition, true, null, null, new string[] { "pix" });
+
+			templates.loadAll();
+			CReportsSaved read = (CReportsSaved)Template(templates, Dll).SavedReports[0];
+
+			Assert.Equal("/var/log/fw1.log", read.SingleLogFilePath);
+			Assert.Equal(2, read.root.NodesList.Count);
+			Assert.Equal("day", ((CFilterCondition)read.root.NodesList[0]).TimeFilter);
+			Assert.Equal(new DateTime(2026, 3, 5, 14, 7, 9), ((CFilterCondition)read.root.NodesList[1]).ValueList[0]);
+			Assert.True(read.save(read.ParentTemplate.Id, read.root, false, null, null, new string[] { "pix" }));
+		}
+
+		[Fact]
 		public void GeneratingASavedReportFromTheFilterFormCountsOnlyItsHost()
 		{
 			TestDatabase.Execute("UPDATE DataSources SET DSN = '" + TestDatabase.Dsn + "'");
