@@ -114,6 +114,17 @@ namespace DalteTro.Tests
 			Pick(wizard, "cbSyntax", "Character_Match");
 			Find(wizard, "txtValue").Text = "%PIX-6-302013:";
 			((Button)Find(wizard, "cmdInsert")).PerformClick();
+			// a custom time format keeps its value when its row is selected after another type's row
+			Pick(wizard, "cbSyntax", "Timestamp_Custom_Format");
+			Find(wizard, "txtValue").Text = "dd.MM.yyyy";
+			((Button)Find(wizard, "cmdInsert")).PerformClick();
+			ListView keyRules = (ListView)Find(wizard, "lvRules");
+			keyRules.SelectedItems.Clear();
+			keyRules.Items[0].Selected = true;
+			keyRules.SelectedItems.Clear();
+			keyRules.Items[1].Selected = true;
+			Assert.Equal("dd.MM.yyyy", keyRules.Items[1].SubItems[2].Text);
+			((Button)Find(wizard, "cmdDelete")).PerformClick();
 			Next(wizard, 1);
 			Pick(wizard, "cbProperty", "message");
 			Pick(wizard, "cbSyntax", "Word");

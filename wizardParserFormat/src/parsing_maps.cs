@@ -538,10 +538,12 @@ namespace Telvizo.DalteTro.Console.Wizard
 				return;
 
 			// Setting these controls fires their change handlers, which write the same texts back
-			// into the selected row and rebuild the preview.
+			// into the selected row and rebuild the preview. The value is read first: a new type
+			// resets txtValue, which writes the reset text into the row.
+			string value = this.lvRules.SelectedItems[0].SubItems[this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Value", this.lvRules))].Text;
 			this.cbSyntax.Text = this.lvRules.SelectedItems[0].SubItems[this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Type", this.lvRules))].Text;
 			this.cbProperty.Text = this.lvRules.SelectedItems[0].SubItems[this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Property", this.lvRules))].Text;
-			this.txtValue.Text = this.lvRules.SelectedItems[0].SubItems[this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Value", this.lvRules))].Text;
+			this.txtValue.Text = value;
 			
 			if (this.cbPropertyOut.Visible) {
 				this.cbPropertyOut.Text = this.lvRules.SelectedItems[0].SubItems[this.lvRules.Columns.IndexOf(GetColumnHeaderByText("Property Out", this.lvRules))].Text;
