@@ -1245,9 +1245,9 @@ using System.Drawing;
 					int daysPos = message.IndexOf("days");
 					if(daysPos != -1)
 					{
-						// Looks for "in" only within the 10 characters ending at "days"; if none
-						// is found the message is kept.
-						int indicatesPos = message.LastIndexOf("in",daysPos,10);
+						// Looks for "in" (of "indicates") within the 25 characters ending at
+						// "days"; if none is found the message is kept.
+						int indicatesPos = message.LastIndexOf("in",daysPos,Math.Min(25,daysPos+1));
 						if(indicatesPos != -1)
 						{
 							output = message.Substring(0,indicatesPos);

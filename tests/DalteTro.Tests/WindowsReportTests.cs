@@ -63,12 +63,15 @@ namespace DalteTro.Tests
 			Windows(Ago(2), "Application", "ESE", 1221, "", "DB has left 40 megabytes of free space");
 			Windows(Ago(1), "Application", "ESE", 1221, "", "DB has left 12 megabytes of free space");
 			Windows(Ago(1), "System", "Service Control Manager", 7036, "", "The Spooler service entered the running state.");
+			Windows(Ago(2), "Application", "MSExchangeIS", 9533, "", "Backup for administration on DC01 indicates 50 days since last full backup.");
+			Windows(Ago(1), "Application", "MSExchangeIS", 9533, "", "Backup for administration on DC01 indicates 3 days since last full backup.");
 
 			string text = File.ReadAllText(ReportRun.Run(ReportRun.Load("SystemStatus"), "WindowsEvents-General", ExportFormatType.Text));
 
 			// FromHost, EventLogType, EventSource, Message, ID, MaxID, EventID, GroupCount
 			Assert.Contains("dc1\tApplication\tESE\tDB  of free space\t0\t0\t1221\t2\t", text);
-			Assert.Contains("dc1\tSystem\tService Control Manager\tThe Spooler service entered the running state.\t1\t1\t7036\t1\t", text);
+			Assert.Contains("dc1\tApplication\tMSExchangeIS\tBackup for administration on DC01  since last full backup.\t1\t1\t9533\t2\t", text);
+			Assert.Contains("dc1\tSystem\tService Control Manager\tThe Spooler service entered the running state.\t2\t2\t7036\t1\t", text);
 		}
 
 		[Fact]
