@@ -139,9 +139,9 @@ namespace Telvizo.DalteTro.Console
 				{
 					if(result.GetType() != typeof(DBNull)) // Fixed for 3.1 because of Progress OpenEdge DBNull incompatibility
 					{
-						// Parsing the text form accepts any numeric type the driver returns, but a
-						// value that is not a whole number in int range throws.
-						allRight = int.Parse(result.ToString());
+						// Any numeric type the driver returns converts, a decimal such as 5.00
+						// too; a value outside the int range throws.
+						allRight = Convert.ToInt32(result);
 					}
 				}
 			}
