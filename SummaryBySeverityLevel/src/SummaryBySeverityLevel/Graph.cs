@@ -211,9 +211,9 @@ namespace SummaryBySeverityLevel
 			long lMax = 0;
 			double dValue = 0;
 			double dPix = 0;
-			// Horizontal mode needs TableWidth as a plain integer. The default "100%" would make
-			// int.Parse throw.
-			int iWidth = int.Parse(szTableWidth);
+			// The longest bar is TableWidth pixels long; a percentage such as the default "100%"
+			// counts as that many pixels.
+			int iWidth = int.Parse(szTableWidth.TrimEnd('%'));
 			Data data = null;
 
 
